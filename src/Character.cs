@@ -109,10 +109,11 @@ public class Character : MonoBehaviour {
     }
 
     public void StartRunning() {
-        if(InGameSceneManager._inGameSceneManager != null) {
+        if(InGameSceneManager._inGameSceneManager != null || ChalengeLevelManager._chalengeLevelManager != null) {
             _anim.Play("Walking");
             _state = State.Moving;
-            InGameSceneManager._inGameSceneManager.StartRun();
+            if (InGameSceneManager._inGameSceneManager != null) InGameSceneManager._inGameSceneManager.StartRun();
+            else ChalengeLevelManager._chalengeLevelManager.StartRun();
             StartCoroutine(StuckUpdate());
         }
     }
@@ -234,6 +235,9 @@ public class Character : MonoBehaviour {
         if (InGameSceneManager._inGameSceneManager != null) {
             InGameSceneManager._inGameSceneManager.LevelCompleted();
             StartCoroutine(OpenPortal(v));
+        } else {
+            ChalengeLevelManager._chalengeLevelManager.LevelCompleted();
+            ChalengeLevelManager._chalengeLevelManager.CompleteLevel();
         }
     }
 
@@ -336,7 +340,7 @@ public class Character : MonoBehaviour {
         _rigidbody.velocity = Vector2.zero;
         God._god.lastDeath = _transform.position;
         SoundManager._soundManager.PlayLlamaDeath();
-        StartCoroutine(InGameSceneManager._inGameSceneManager.DeathRestart());      
+        StartCoroutine(InGameSceneManager._inGameSceneManager != null ? InGameSceneManager._inGameSceneManager.DeathRestart() : ChalengeLevelManager._chalengeLevelManager.DeathRestart(_transform.position));
     }
 
     /***************************************/

@@ -215,7 +215,7 @@ public class EndlessSceneManager: MonoBehaviour
    public IEnumerator CameraControll()
    {
       // Scoring and camera follow wait until the character leaves the idle state.
-      while (CharacterEndless._character._state == CharacterEndless.CharacterState.idle)
+      while (CharacterEndless._character._state == CharacterEndless.State.Stoped)
       {
          yield return null;
       }
@@ -373,7 +373,7 @@ public class EndlessSceneManager: MonoBehaviour
    {
       continueGroup.SetActive(true);
       medalContinue.text = God._god.totalCoins.ToString();
-      coinsRevive.text = (10 + (points / 10)).ToString();
+      coinsRevive.text = (30 + (points / 10)).ToString();
       // Frame-based countdown: 6 / 0.05 = 120 frames, about 2 s at 60 fps.
       float factor = 0.05f;
       float cTimer = 6;
@@ -396,8 +396,8 @@ public class EndlessSceneManager: MonoBehaviour
 
    public void UseMedal()
    {
-      // Strictly greater: at 250 points the cost is 55, so at least 56 coins are needed.
-      if (God._god.totalCoins > 30 + points / 10)
+      // A balance that covers the price is enough: at 250 points the cost is 55, so 55 coins do.
+      if (God._god.totalCoins >= 30 + points / 10)
       {
          continued = true;
          God._god.totalCoins -= 30 + points / 10;

@@ -82,7 +82,7 @@ public class LlamaWarning : MonoBehaviour
             cusomizeLlama.SetActive(false);
         }
         SoundManager._soundManager.ButtonConfirm();
-        storeGroup.GetComponent<BuyScreen>().OpenScreen();
+        storeGroup.GetComponent<Settings>().OpenScreen();
         _anim.Play("LlamaWarningExit");
     }
 

@@ -18,11 +18,16 @@ public class Objective : MonoBehaviour {
 		
 
 		model.angularVelocity = new Vector3(0,5,0);
-		InGameSceneManager._inGameSceneManager.objectiveOrder[id] = gameObject;
+		if(InGameSceneManager._inGameSceneManager != null)
+			InGameSceneManager._inGameSceneManager.objectiveOrder[id] = gameObject;
 	}
 	public void GetPart()
 	{
-		InGameSceneManager._inGameSceneManager.GetTotemPart(id, transform.position);
+		// A hunt has no InGameSceneManager: its one part completes it.
+		if(InGameSceneManager._inGameSceneManager != null)
+			InGameSceneManager._inGameSceneManager.GetTotemPart(id, transform.position);
+		else
+			Character._character.LevelComleted(transform.position);
 		gameObject.SetActive(false);
 		SoundManager._soundManager.PlayGetTotemPart();
 		SoundManager._soundManager.PlayGetArtefact();

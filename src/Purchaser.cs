@@ -137,7 +137,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
             {            
                 inAppDelegate(i);
                 God._god.removeAds = 1;
-                God._god.Save();
+                God._god.SaveGame();
                 validPurchase = true;
             }
         }

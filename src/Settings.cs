@@ -14,6 +14,8 @@ public class Settings : MonoBehaviour {
     /// </summary>
     void OnEnable () {
         SoundManager._soundManager.ButtonOk ();
+        Purchaser._purchaser.inAppDelegate += PurchaseSuccessful;
+        Purchaser._purchaser.failInApp += PurchaseFailed;
         if (God._god.soundEnable) {
             buttonOn.SetActive (true);
             buttonOff.SetActive (false);
@@ -58,6 +60,8 @@ public class Settings : MonoBehaviour {
 
     void OnDisable () {
         SoundManager._soundManager.ButtonBack ();
+        Purchaser._purchaser.inAppDelegate -= PurchaseSuccessful;
+        Purchaser._purchaser.failInApp -= PurchaseFailed;
     }
 
     public void PurchaseSuccessful (int p) {

@@ -33,7 +33,7 @@ public class ToucInput : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        if(Character._character._state == Character.state.menu)
+        if(Character._character._state == Character.State.Stoped)
         {
             if(startTimer <= Time.time)
             Character._character.StartRunning();

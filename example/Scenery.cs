@@ -1,0 +1,148 @@
+// The scenes the scripts load, built as the engine would load them from the project's scenes:
+// each object a blank placeholder named after the field it fills, with the inspector numbers a
+// scene would set. Missing art (materials, meshes, sprites, sounds) is a blank placeholder.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Scenery
+{
+    /// <summary>
+    /// Inactive and kept across scenes, as assets are: holds the prefabs.
+    /// </summary>
+    public static GameObject assets;
+
+    public static GameObject Obj(string name, GameObject parent = null, bool active = true)
+    {
+        var g = new GameObject(name);
+        if (parent != null) g.transform.SetParent(parent.transform, false);
+        g.SetActive(active);
+        return g;
+    }
+
+    public static GameObject Obj(string name, Vector3 position, GameObject parent = null, bool active = true)
+    {
+        GameObject g = Obj(name, parent, active);
+        g.transform.localPosition = position;
+        return g;
+    }
+
+    /// <summary>
+    /// Adds a component; a script's empty references are filled with blank placeholders under its
+    /// object, and its arrays get the lengths given as ("field", length).
+    /// </summary>
+    public static T Add<T>(GameObject g, params (string field, int length)[] lengths) where T : Component
+    {
+        T c = g.AddComponent<T>();
+        if (c is MonoBehaviour) Blank(c, g, lengths);
+        return c;
+    }
+
+    public static T Make<T>(string name, GameObject parent = null, bool active = true, params (string field, int length)[] lengths) where T : Component
+    {
+        return Add<T>(Obj(name, parent, active), lengths);
+    }
+
+    public static void Blank(object script, GameObject owner, (string field, int length)[] lengths)
+    {
+        for (Type t = script.GetType(); t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+                object v = f.GetValue(script);
+                if (f.FieldType.IsArray)
+                {
+                    int n = lengths.Where(l => l.field == f.Name).Select(l => l.length).FirstOrDefault();
+                    if (n == 0 || ((Array)v).Length > 0) continue;
+                    Array a = Array.CreateInstance(f.FieldType.GetElementType(), n);
+                    for (int i = 0; i < n; i++) a.SetValue(Placeholder(f.FieldType.GetElementType(), f.Name + i, owner), i);
+                    f.SetValue(script, a);
+                }
+                else if (v == null)
+                {
+                    f.SetValue(script, Placeholder(f.FieldType, f.Name, owner));
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A blank stand-in for one reference: a hidden object for a GameObject, a child with the
+    /// component for an engine component, a blank asset; none for the game's own scripts.
+    /// </summary>
+    static object Placeholder(Type t, string name, GameObject owner)
+    {
+        if (t == typeof(GameObject)) return Obj(name, owner, false);
+        if (t == typeof(Transform)) return Obj(name, owner).transform;
+        if (t.Assembly != typeof(GameObject).Assembly || t == typeof(TextAsset)) return null;
+        if (typeof(Component).IsAssignableFrom(t))
+        {
+            var g = new GameObject(name, t == typeof(RectTransform) ? new[] { t } : new Type[0]);
+            g.transform.SetParent(owner.transform, false);
+            return t == typeof(RectTransform) ? g.transform : g.AddComponent(t);
+        }
+        if (typeof(UnityEngine.Object).IsAssignableFrom(t))
+        {
+            var asset = (UnityEngine.Object)Activator.CreateInstance(t);
+            asset.name = name;
+            return asset;
+        }
+        return null;
+    }
+
+    public static void RegisterScenes()
+    {
+        Host.RegisterScene("Logo", () => Make<Logo>("Logo"));
+        Host.RegisterScene("Splash", () => Make<QuametraLogoScreen>("Splash"));
+        Host.RegisterScene("Loading", () => Make<LoadingSceneManager>("Loading"));
+        Host.RegisterScene("Inicial", Menu);
+        Host.RegisterScene("Endless", Endless);
+        for (int w = 0; w < God._god._wordsData.Length; w++)
+        {
+            for (int l = 0; l < God._god._wordsData[w].levelsData.Length; l++)
+            {
+                int world = w, level = l;
+                Host.RegisterScene(God._god._wordsData[w].levelsData[l].levelName, () => Level(world, level));
+            }
+        }
+    }
+
+    /// <summary>
+    /// What lives across scenes: God with its data file, the sound pools, the languages, the store,
+    /// the ads and the analytics.
+    /// </summary>
+    public static void Managers()
+    {
+        assets = Obj("Assets", null, false);
+        UnityEngine.Object.DontDestroyOnLoad(assets);
+
+        God god = Make<God>("God");
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("God").text, god);
+        foreach (God.LlamaCollorsData l in god._llamaCollorsData)
+        {
+            Blank(l, assets, new (string, int)[0]);
+        }
+        foreach (God.Balloons b in god._balloons)
+        {
+            b.balloonPrefab = Obj(b.name, assets);
+        }
+
+        Make<SoundManager>("SoundManager", null, true, ("_audiosSources", 8), ("_audioControlled", 4), ("llamaDeathVoices", 3),
+            ("llamaJumpVoices", 3), ("llamaGetArtefactVoices", 3), ("llamaCompleteLevelVoices", 3), ("llamaEnterGameVoices", 3));
+
+        LocalizationManager localization = Make<LocalizationManager>("LocalizationManager");
+        localization._languages = new List<Language> {
+            new Language { Code = "en", StringFile = Resources.Load<TextAsset>("Languages/English") },
+            new Language { Code = "pt", StringFile = Resources.Load<TextAsset>("Languages/Portuguese") }
+        };
+
+        Make<Purchaser>("Purchaser");
+        AdsManager ads = Make<AdsManager>("AdsManager");
+        ads.interstitialId = "interstitial";
+        ads.rewardBasedVideoId = "rewarded-video";
+        Make<AnaliticsManager>("AnaliticsManager");
+    }
+}
