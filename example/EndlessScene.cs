@@ -55,6 +55,7 @@ public static partial class Scenery
         e.medalContinue = Obj("medalContinue", e.continueGroup).AddComponent<Text>();
         e.continueTimer = Obj("continueTimer", e.continueGroup).AddComponent<Image>();
 
+        // The prefabs are made on the first load and kept with the assets, as a project's are.
         GameObject pre = assets.transform.Find("EndlessPrefabs")?.gameObject;
         bool build = pre == null;
         if (build)
@@ -88,6 +89,7 @@ public static partial class Scenery
         e.starterBlock = new GameObject[3];
         for (int i = 0; i < 3; i++) e.starterBlock[i] = Block("Starter" + i, null, true, 10 * i, 0, 0, 4, 5, 6);
         e.firstBlock = Block("FirstBlock", null, false, 0, 0, 8, 3, 4, 5);
+        // The window the builder slides: each new block destroys the oldest one.
         e.blocksInScene.AddRange(e.starterBlock);
         e.blocksInScene.Add(e.firstBlock);
 

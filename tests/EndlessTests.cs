@@ -142,6 +142,7 @@ public class EndlessTests
         Die();
         int price = int.Parse(Game.Text("coinsRevive"));
         Assert.Equal(30 + M.points / 10, price);
+        Assert.Equal("0", Game.Text("medalContinue"));
         Game.God.totalCoins = price - 1;
         Game.Run("click EndlessSceneManager UseMedal");
         Assert.True(Game.Active("continueGroup"));
@@ -169,6 +170,9 @@ public class EndlessTests
         Assert.Equal(coins, Game.God.totalCoins);
         Assert.Equal(coins.ToString(), Game.Text("totalCoinsText"));
         Assert.True(Game.Active("btHome"));
+        Game.Run("click EndlessFinishScreen HomeScreen");
+        Assert.Equal("Loading", Game.Scene);
+        Assert.Equal("Inicial", Game.God.levelToBeLoaded);
         Game.NoErrors();
     }
 

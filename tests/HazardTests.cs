@@ -26,7 +26,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void CannonShotKillsTheLlama()
+    public void Job12_CannonShotKillsTheLlama()
     {
         Level(() =>
         {
@@ -111,7 +111,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void WebCatchesUntilTappedJumperBouncesVentLiftsTeleporterMoves()
+    public void Job13_WebCatchesUntilTappedJumperBouncesVentLiftsTeleporterMoves()
     {
         Level(() =>
         {

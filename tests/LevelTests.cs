@@ -9,14 +9,14 @@ public class LevelTests
     /// <summary>
     /// Boots a temple level and taps to start; the run ends at the portal about 6.6 s later.
     /// </summary>
-    static void Start(string level = "W1_L1")
+    static void Start()
     {
-        Game.Boot(level);
+        Game.Boot("W1_L1");
         Game.Run("wait 1", "tap ToucInput");
     }
 
     [Fact]
-    public void RunJumpsGlidesTurnsTakesThePartsAndEntersThePortal()
+    public void Job7_RunJumpsGlidesTurnsTakesThePartsAndEntersThePortal()
     {
         Start();
         Assert.False(Game.Active("TapToStart"));
@@ -54,7 +54,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void DeathRestartsThenPauseResumesRetriesAndGoesHome()
+    public void Job8_DeathRestartsThenPauseResumesRetriesAndGoesHome()
     {
         Start();
         Assert.Equal("Level 1-1", Game.Text("levelTxt"));
@@ -86,7 +86,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void LevelCompleteVideoPaysAndNextLevelLoads()
+    public void Job9_LevelCompleteVideoPaysAndNextLevelLoads()
     {
         Start();
         Game.Run("wait 7");
@@ -101,7 +101,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void TimeAttackRanksTimePaysEachTierOnceAndTheVideoAgain()
+    public void Job10_TimeAttackRanksTimePaysEachTierOnceAndTheVideoAgain()
     {
         Start();
         Game.Run("wait 7", "click LevelComplete TimeAtackMode", "wait 1.5", "tap ToucInput", "wait 10");
@@ -159,7 +159,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void SkipButtonAfterThreeDeathsUnlocksAndLoadsTheNextLevel()
+    public void Job11_SkipButtonAfterThreeDeathsUnlocksAndLoadsTheNextLevel()
     {
         Start();
         Game.Run("click ToucInput Restart", "wait 1.2", "tap ToucInput", "click ToucInput Restart", "wait 1.2");
@@ -191,7 +191,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void HuntRibbonDieScreenRetryCompleteNextAndNoKeyPopup()
+    public void Job18_HuntRibbonDieScreenRetryCompleteNextAndNoKeyPopup()
     {
         Game.Boot("Hunt_1");
         Game.Run("wait 1");
@@ -216,7 +216,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void PrizeChestGivesALockedLlamaElseThreeHundredCoins()
+    public void Job21_PrizeChestGivesALockedLlamaElseThreeHundredCoins()
     {
         Game.Boot("Hunt_1");
         Game.Run("wait 1", "tap ToucInput", "wait 6");
