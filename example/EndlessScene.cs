@@ -66,6 +66,9 @@ public static partial class Scenery
             rb.isKinematic = true;
             rb.gravityScale = 0;
             spirit.AddComponent<LlamaSpirit>();
+            Animator rise = spirit.AddComponent<Animator>();
+            rise.defaultState = "LlamaSpirit";
+            rise.events.Add(new AnimationEvent { state = "LlamaSpirit", time = 2.5f, functionName = "DesrtoyIt" });
         }
         e.llamaSpirit = pre.transform.Find("LlamaSpirit").gameObject;
         e._worldBlocks = new EndlessSceneManager.WorldBlocks[e.worldsDistaces.Length];

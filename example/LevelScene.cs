@@ -33,7 +33,11 @@ public static partial class Scenery
     static void Temple(GameObject touchCanvas, GameObject touchStart, GameObject cenario, int parts)
     {
         GameObject ui = Obj("Canvas");
-        LevelPut<LevelText>(Obj("LevelText", ui), t => t.sideLevelText = LevelTxt("sideLevelText", ui));
+        GameObject title = Obj("LevelText", ui);
+        Animator fade = title.AddComponent<Animator>();
+        fade.defaultState = "LevelText";
+        fade.events.Add(new AnimationEvent { state = "LevelText", time = 2, functionName = "SetActiveFalse" });
+        LevelPut<LevelText>(title, t => t.sideLevelText = LevelTxt("sideLevelText", ui));
         GameObject pause = Obj("PauseScreen", ui);
         LevelLabel("PauseTitle", "[PAUSE]", pause);
         Add<PauseScreen>(pause);
@@ -95,7 +99,7 @@ public static partial class Scenery
             o.textShine.gameObject.SetActive(false);
         });
         GameObject warning = Obj("LlamaWarningHunt", ui);
-        warning.AddComponent<Animator>();
+        warning.AddComponent<Animator>().events.Add(new AnimationEvent { state = "LlamaWarningExit", time = 0.3f, functionName = "SetActiveFalse" });
         LevelPut<LlamaWarningHunt>(warning, w =>
         {
             w.llama = prize.llama;

@@ -23,7 +23,10 @@ namespace UnityEngine
         private Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public List<AnimationEvent> events = new List<AnimationEvent>();
-        internal int plays;
+        // Played whenever the animator starts running (its object active, itself enabled).
+        public string defaultState = "";
+        [System.NonSerialized] internal int plays;
+        [System.NonSerialized] internal bool running;
 
         public void Play(string stateName) { Play(stateName, 0, 0); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0); }

@@ -191,7 +191,14 @@ namespace UnityEngine
         /// </summary>
         internal static void Refresh(Component c)
         {
-            if (building > 0 || !(c is MonoBehaviour b) || b.destroyed) return;
+            if (building > 0 || c.destroyed) return;
+            if (c is Animator a)
+            {
+                bool running = a.go.activeInHierarchy && a._enabled;
+                if (running && !a.running && a.defaultState != "") a.Play(a.defaultState);
+                a.running = running;
+            }
+            if (!(c is MonoBehaviour b)) return;
             if (!b.awoken && b.go.activeInHierarchy) { b.awoken = true; Call(b, "Awake"); }
             bool on = b.go.activeInHierarchy && b._enabled && !b.destroyed && b.awoken;
             if (on && !b.onEnabled) { b.onEnabled = true; Call(b, "OnEnable"); }
@@ -307,7 +314,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (all || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    if (!f.IsNotSerialized && (all || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !typeof(Delegate).IsAssignableFrom(f.FieldType)))
                         yield return f;
         }
 

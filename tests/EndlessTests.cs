@@ -131,6 +131,8 @@ public class EndlessTests
         Game.Wait(1);
         Assert.Equal(cam, M._camTransform.position);
         Assert.InRange(spirit.transform.position.y - y, 1.1f, 1.3f);
+        Game.Wait(1.6f);
+        Assert.True(spirit == null);
         Game.NoErrors();
     }
 
