@@ -108,7 +108,8 @@ namespace UnityEngine
 
         static System.Random Generator { get { if (random == null) Seed(); return random; } }
         public static int Range(int min, int max) { return max <= min ? min : Generator.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)Generator.NextDouble() * (max - min); }
+        // Both ends can come up, as in Unity.
+        public static float Range(float min, float max) { return min + Generator.Next(0, 1 << 24) / (float)((1 << 24) - 1) * (max - min); }
         public static float value { get { return (float)Generator.NextDouble(); } }
     }
 
