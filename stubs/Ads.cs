@@ -25,15 +25,16 @@ namespace GoogleMobileAds.Api
         public double Amount { get; set; }
     }
 
-    public class InterstitialAd
+    /// <summary>
+    /// What both kinds share: LoadAd makes the ad ready, Show plays it at once and unloads it.
+    /// </summary>
+    public abstract class Ad
     {
-        private string adUnitId;
+        protected string adUnitId;
         private bool loaded;
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed;
 
-        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             loaded = true;
             if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
@@ -41,21 +42,28 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded; }
 
-        public void Show()
+        protected void Play(string kind, Action whilePlaying)
         {
             if (!loaded) return;
             loaded = false;
-            Debug.Log("Showing interstitial ad " + adUnitId);
+            Debug.Log("Showing " + kind + " ad " + adUnitId);
             if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
+            whilePlaying();
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : Ad
     {
-        private string adUnitId;
-        private bool loaded;
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed;
+        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+
+        public void LoadAd(AdRequest request) { Load(); }
+
+        public void Show() { Play("interstitial", () => { }); }
+    }
+
+    public class RewardBasedVideoAd : Ad
+    {
         public event EventHandler<Reward> OnAdRewarded;
 
         public static RewardBasedVideoAd Instance { get; internal set; } = new RewardBasedVideoAd();
@@ -65,20 +73,12 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            loaded = true;
-            if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+            Load();
         }
-
-        public bool IsLoaded() { return loaded; }
 
         public void Show()
         {
-            if (!loaded) return;
-            loaded = false;
-            Debug.Log("Showing rewarded video ad " + adUnitId);
-            if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
-            if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
-            if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+            Play("rewarded video", () => { if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 }); });
         }
     }
 }
