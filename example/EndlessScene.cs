@@ -16,9 +16,7 @@ public static partial class Scenery
         GameObject cam = Make<ShakeEffect>("Camera").gameObject;
         cam.transform.position = new Vector3(2, 1, -10);
         // Behind the start, so the runner faces +x.
-        GameObject wall = Obj("StartWall", new Vector3(-0.7f, 1.5f, 0));
-        wall.layer = LayerMask.NameToLayer("Wall");
-        wall.AddComponent<BoxCollider2D>().size = new Vector2(1, 4);
+        Solid("StartWall", new Vector3(-0.7f, 1.5f, 0), new Vector2(1, 4), "Wall");
 
         GameObject c = Obj("CharacterEndless", new Vector3(0, 0.3f, -0.1f));
         c.AddComponent<Rigidbody2D>().gravityScale = 2;
@@ -134,9 +132,7 @@ public static partial class Scenery
         GameObject g = Obj(name, new Vector3(x, 0, 0), parent, active);
         EndlessBlock b = g.AddComponent<EndlessBlock>();
         b.blockSize = 10;
-        GameObject floor = Obj("Floor", new Vector3(5, -0.5f, 0), g);
-        floor.layer = LayerMask.NameToLayer("Ground");
-        floor.AddComponent<BoxCollider2D>().size = new Vector2(10, 1);
+        Solid("Floor", new Vector3(5, -0.5f, 0), new Vector2(10, 1), "Ground", g);
         if (hazard > 0)
         {
             GameObject h = Obj("Hazard", new Vector3(hazard, 0.1f, 0), g);

@@ -16,11 +16,11 @@ public static partial class Scenery
         }
         GameObject touchCanvas = Obj("TouchCanvas");
         Make<ToucInput>("ToucInput", touchCanvas);
-        GameObject touchStart = LevelLabel("TapToStart", "[TAP_TO_START]", null).gameObject;
+        GameObject touchStart = LabelObj("TapToStart", "[TAP_TO_START]", null).gameObject;
         GameObject cenario = Obj("Cenario");
-        LevelSolid("Floor", new Vector3(0, -0.25f), new Vector2(8, 0.5f), "Ground", cenario);
-        LevelSolid("WallLeft", new Vector3(-3.2f, 1.5f), new Vector2(0.4f, 3.5f), "Wall", cenario);
-        LevelSolid("WallRight", new Vector3(3.2f, 1.5f), new Vector2(0.4f, 3.5f), "Wall", cenario);
+        Solid("Floor", new Vector3(0, -0.25f), new Vector2(8, 0.5f), "Ground", cenario);
+        Solid("WallLeft", new Vector3(-3.2f, 1.5f), new Vector2(0.4f, 3.5f), "Wall", cenario);
+        Solid("WallRight", new Vector3(3.2f, 1.5f), new Vector2(0.4f, 3.5f), "Wall", cenario);
         // The runner starts left and runs right past the later parts (still off) to the first,
         // turns at the right wall and takes the others on the way back.
         float[] parts = world == 0 ? new[] { 1.5f } : new[] { 1.5f, -1f, -2f };
@@ -37,9 +37,9 @@ public static partial class Scenery
         Animator fade = title.AddComponent<Animator>();
         fade.defaultState = "LevelText";
         fade.events.Add(new AnimationEvent { state = "LevelText", time = 2, functionName = "SetActiveFalse" });
-        LevelPut<LevelText>(title, t => t.sideLevelText = LevelTxt("sideLevelText", ui));
+        LevelPut<LevelText>(title, t => t.sideLevelText = TextObj("sideLevelText", ui));
         GameObject pause = Obj("PauseScreen", ui);
-        LevelLabel("PauseTitle", "[PAUSE]", pause);
+        LabelObj("PauseTitle", "[PAUSE]", pause);
         Add<PauseScreen>(pause);
         Make<SkipLevelButton>("SkipLevelButton", ui);
         LevelComplete complete = Make<LevelComplete>("LevelComplete", ui, false);
@@ -95,7 +95,7 @@ public static partial class Scenery
             o.llama = LevelLlama(chest);
             o.bau = Obj("bau", chest);
             o.endScreen = Obj("HuntEndScreen", ui, false);
-            o.textShine = LevelTxt("textShine", chest);
+            o.textShine = TextObj("textShine", chest);
             o.textShine.gameObject.SetActive(false);
         });
         GameObject warning = Obj("LlamaWarningHunt", ui);
@@ -111,11 +111,11 @@ public static partial class Scenery
             m.touchStart = touchStart;
             m.cenario = cenario;
             m.huntRibbon = ribbon;
-            m.huntRibbonText = LevelTxt("huntRibbonText", ribbon);
+            m.huntRibbonText = TextObj("huntRibbonText", ribbon);
             m.challengeLevelScreen = done;
-            m.huntRibbonCompleteText = LevelTxt("huntRibbonCompleteText", done);
+            m.huntRibbonCompleteText = TextObj("huntRibbonCompleteText", done);
             m.dieScreen = die;
-            m.huntRibbonFailedText = LevelTxt("huntRibbonFailedText", die);
+            m.huntRibbonFailedText = TextObj("huntRibbonFailedText", die);
             m.llamaCanvas = chest;
             m.screenLight = Obj("screenLight", ui, false).AddComponent<Animator>();
         });
@@ -172,29 +172,6 @@ public static partial class Scenery
     {
         GameObject g = Obj("llama", parent, false);
         Add<LlamaReward>(g, ("llamaParts", 2));
-        return g;
-    }
-
-    static Text LevelTxt(string name, GameObject parent)
-    {
-        return Obj(name, parent).AddComponent<Text>();
-    }
-
-    static Text LevelLabel(string name, string tag, GameObject parent)
-    {
-        Text t = LevelTxt(name, parent);
-        t.gameObject.AddComponent<LabelLocalization>().text = tag;
-        return t;
-    }
-
-    /// <summary>
-    /// A solid box on a layer ("Ground", "Wall"...).
-    /// </summary>
-    public static GameObject LevelSolid(string name, Vector3 position, Vector2 size, string layer, GameObject parent = null)
-    {
-        GameObject g = Obj(name, position, parent);
-        g.layer = LayerMask.NameToLayer(layer);
-        g.AddComponent<BoxCollider2D>().size = size;
         return g;
     }
 

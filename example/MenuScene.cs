@@ -8,34 +8,22 @@ public static partial class Scenery
 {
     static readonly Color menuGold = new Color(1f, 0.8f, 0.2f), menuSilver = new Color(0.75f, 0.75f, 0.8f), menuBronze = new Color(0.8f, 0.5f, 0.2f);
 
-    static Text MenuLabel(string name, string tag, GameObject parent, bool active = true)
-    {
-        GameObject g = Obj(name, parent, active);
-        Add<LabelLocalization>(g).text = tag;
-        return Add<Text>(g);
-    }
-
-    static Text MenuText(string name, GameObject parent)
-    {
-        return Add<Text>(Obj(name, parent));
-    }
-
     static void Menu()
     {
         GameObject canvas = Obj("Canvas");
         GameObject main = Obj("MainScreen", canvas);
         GameObject carousel = Obj("SelectWorldScreen", canvas);
-        MenuLabel("SettingsLabel", "[SETTINGS]", main);
-        MenuLabel("StoreLabel", "[STORE]", main);
-        MenuLabel("LlamasLabel", "[LLAMA]", main);
+        LabelObj("SettingsLabel", "[SETTINGS]", main);
+        LabelObj("StoreLabel", "[STORE]", main);
+        LabelObj("LlamasLabel", "[LLAMA]", main);
         LlamaCanvas llama = Make<LlamaCanvas>("LlamaCanvas", canvas, true, ("llamaParts", 2));
 
         Settings settings = Make<Settings>("Settings", canvas, false);
         settings.worldCanvas = carousel;
         settings.mainGroup = main;
-        MenuLabel("SoundLabel", "[SOUND]", settings.gameObject);
-        MenuLabel("LanguageLabel", "[LANGUAGE]", settings.gameObject);
-        MenuLabel("RestoreLabel", "[RESTORE]", settings.buttonRestore);
+        LabelObj("SoundLabel", "[SOUND]", settings.gameObject);
+        LabelObj("LanguageLabel", "[LANGUAGE]", settings.gameObject);
+        LabelObj("RestoreLabel", "[RESTORE]", settings.buttonRestore);
 
         SelectLlamaScreen skins = Make<SelectLlamaScreen>("SelectLlamaScreen", canvas, false, ("balloonScreenIcon", 2), ("llamaScreenIcon", 2));
         skins.llama = llama.gameObject;
@@ -56,8 +44,8 @@ public static partial class Scenery
             Add<Animator>(skins.balloons[i]);
             Add<BalloonItem>(skins.balloons[i]).id = i;
         }
-        MenuLabel("SelectLabel", "[SELECT]", skins.selectButton);
-        MenuLabel("BuyLabel", "[BUY]", skins.buyButton);
+        LabelObj("SelectLabel", "[SELECT]", skins.selectButton);
+        LabelObj("BuyLabel", "[BUY]", skins.buyButton);
 
         TreasureTimeScreen chests = Make<TreasureTimeScreen>("TreasureTimeScreen", canvas, false);
         chests._baus = new GameObject[3];
@@ -68,7 +56,7 @@ public static partial class Scenery
             RewardChest chest = c.AddComponent<RewardChest>();
             chest._treasureTimeScreen = chests;
             chest._coins = Obj("_coins", c, false);
-            chest._coinsText = MenuText("_coinsText", chest._coins);
+            chest._coinsText = TextObj("_coinsText", chest._coins);
             Blank(chest, c, new (string, int)[0]);
         }
 
@@ -84,9 +72,9 @@ public static partial class Scenery
         Add<Animator>(warning.gameObject).events.Add(new AnimationEvent { state = "LlamaWarningExit", time = 0.3f, functionName = "SetActiveFalse" });
         warning.storeGroup = settings.gameObject;
         warning.cusomizeLlama = skins.gameObject;
-        MenuLabel("YesLabel", "[YES]", warning.yesBt);
-        MenuLabel("NoLabel", "[NO]", warning.noBt);
-        MenuLabel("OkLabel", "[OK]", warning.okBt);
+        LabelObj("YesLabel", "[YES]", warning.yesBt);
+        LabelObj("NoLabel", "[NO]", warning.noBt);
+        LabelObj("OkLabel", "[OK]", warning.okBt);
 
         // Before the worlds: they read the trophy count its Start makes.
         InitialSceneManager manager = Make<InitialSceneManager>("InitialSceneManager", canvas);
@@ -103,11 +91,11 @@ public static partial class Scenery
         GameObject frame = worlds._worlds[0] = Obj("EndlessFrame", group);
         EndlessFrame endless = frame.AddComponent<EndlessFrame>();
         endless.trofyGroup = Obj("trofyGroup", frame, false);
-        endless.trofyCount = MenuText("trofyCount", endless.trofyGroup);
-        endless.highscore = MenuText("highscore", frame);
+        endless.trofyCount = TextObj("trofyCount", endless.trofyGroup);
+        endless.highscore = TextObj("highscore", frame);
         endless.highscore.gameObject.SetActive(false);
         Blank(endless, frame, new[] { ("backgroundSprite", 2) });
-        MenuLabel("PlayLabel", "[PLAY]", endless.play);
+        LabelObj("PlayLabel", "[PLAY]", endless.play);
 
         for (int i = 1; i < 8; i++)
         {
@@ -118,14 +106,14 @@ public static partial class Scenery
             world.trofyColors = new[] { Color.white, menuGold };
             world.unlockGroup = Obj("unlockGroup", w, i == 7);
             world.statsGroup = Obj("statsGroup", w, false);
-            world.unlockCost = MenuText("unlockCost", world.unlockGroup);
-            world.percentCompleted = MenuText("percentCompleted", world.statsGroup);
-            world.llamasTxt = MenuText("llamasTxt", world.statsGroup);
-            world.templeName = MenuLabel("templeName", "[TEMPLE] " + i, w);
+            world.unlockCost = TextObj("unlockCost", world.unlockGroup);
+            world.percentCompleted = TextObj("percentCompleted", world.statsGroup);
+            world.llamasTxt = TextObj("llamasTxt", world.statsGroup);
+            world.templeName = LabelObj("templeName", "[TEMPLE] " + i, w);
             if (world is PayedWorld paid)
             {
                 paid.payedWorldId = 1;
-                paid.worldPrice = MenuText("worldPrice", world.unlockGroup);
+                paid.worldPrice = TextObj("worldPrice", world.unlockGroup);
             }
             Blank(world, w, new[] { ("frameSprites", 2) });
         }
@@ -144,6 +132,6 @@ public static partial class Scenery
             levels._buttons[i].id = i;
             levels._buttons[i]._trofyColors = new[] { Color.gray, menuGold, menuSilver, menuBronze };
         }
-        MenuLabel("BackLabel", "[BACK]", levels.gameObject);
+        LabelObj("BackLabel", "[BACK]", levels.gameObject);
     }
 }

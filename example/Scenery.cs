@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Scenery
 {
@@ -26,6 +27,33 @@ public static partial class Scenery
     {
         GameObject g = Obj(name, parent, active);
         g.transform.localPosition = position;
+        return g;
+    }
+
+    public static Text TextObj(string name, GameObject parent)
+    {
+        return Obj(name, parent).AddComponent<Text>();
+    }
+
+    /// <summary>
+    /// A text whose LabelLocalization translates the tag.
+    /// </summary>
+    public static Text LabelObj(string name, string tag, GameObject parent, bool active = true)
+    {
+        Text t = TextObj(name, parent);
+        t.gameObject.SetActive(active);
+        t.gameObject.AddComponent<LabelLocalization>().text = tag;
+        return t;
+    }
+
+    /// <summary>
+    /// A solid box on a layer ("Ground", "Wall"...).
+    /// </summary>
+    public static GameObject Solid(string name, Vector3 position, Vector2 size, string layer, GameObject parent = null)
+    {
+        GameObject g = Obj(name, position, parent);
+        g.layer = LayerMask.NameToLayer(layer);
+        g.AddComponent<BoxCollider2D>().size = size;
         return g;
     }
 

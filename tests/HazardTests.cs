@@ -65,7 +65,7 @@ public class HazardTests
         Lasers beam = Game.Get<Lasers>("Laser");
         Assert.Equal(4.5f, beam._collider2D.size.x, 3);
         Assert.Equal(4.5f, beam.lightSprite.localScale.x, 3);
-        Host.Build(() => Scenery.LevelSolid("Block", new Vector3(0, 0.5f), new Vector2(0.2f, 1), "Wall"));
+        Host.Build(() => Scenery.Solid("Block", new Vector3(0, 0.5f), new Vector2(0.2f, 1), "Wall"));
         Game.Run("wait 0.1");
         Assert.Equal(1.4f, beam._collider2D.size.x, 3);
         Assert.Equal(0.7f, beam._collider2D.offset.x, 3);
@@ -96,8 +96,8 @@ public class HazardTests
         {
             enemy("Walker", 2);
             enemy("Squeezed", 0);
-            Scenery.LevelSolid("GapRight", new Vector3(0.3f, 2), new Vector2(0.1f, 1), "Wall");
-            Scenery.LevelSolid("GapLeft", new Vector3(-0.2f, 2), new Vector2(0.1f, 1), "Wall");
+            Scenery.Solid("GapRight", new Vector3(0.3f, 2), new Vector2(0.1f, 1), "Wall");
+            Scenery.Solid("GapLeft", new Vector3(-0.2f, 2), new Vector2(0.1f, 1), "Wall");
         });
         Game.Run("wait 1");
         Enemy_AI walker = Game.Get<Enemy_AI>("Walker");

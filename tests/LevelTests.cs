@@ -181,8 +181,8 @@ public class LevelTests
         float x = Llama.transform.position.x;
         Host.Build(() =>
         {
-            Scenery.LevelSolid("CrusherRight", new Vector3(x + 0.27f, 0.5f), new Vector2(0.1f, 1), "Wall");
-            Scenery.LevelSolid("CrusherLeft", new Vector3(x - 0.27f, 0.5f), new Vector2(0.1f, 1), "Wall");
+            Scenery.Solid("CrusherRight", new Vector3(x + 0.27f, 0.5f), new Vector2(0.1f, 1), "Wall");
+            Scenery.Solid("CrusherLeft", new Vector3(x - 0.27f, 0.5f), new Vector2(0.1f, 1), "Wall");
         });
         Game.Run("wait 0.1");
         Assert.True(Llama.finished);
