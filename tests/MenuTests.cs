@@ -215,6 +215,24 @@ public class MenuTests
     }
 
     [Fact]
+    public void LocalizeReplacesEveryTagFromTheLastAndStopsAtAnUnknownOne()
+    {
+        ToMenu();
+        Assert.Equal("Temple 2 - Day, Day", LocalizationManager.Localize("[TEMPLE] 2 - [DAY], [DAY]"));
+        Assert.Equal("[TEMPLE] [MISSING] Day", LocalizationManager.Localize("[TEMPLE] [MISSING] [DAY]"));
+    }
+
+    [Fact]
+    public void LanguageFilesReadCrLineEndsAndEscapesAndSkipLinesWithoutATag()
+    {
+        Language l = new Language { StringFile = new TextAsset("A=one\r\nB=two\\nlines\r\n\r\n=none\r\nC\r\n") };
+        Assert.Equal("one", l.GetString("A"));
+        Assert.Equal("two\nlines", l.GetString("B"));
+        Assert.Equal(string.Empty, l.GetString("C"));
+        Assert.Equal(new[] { "A=one", "B=two\nlines" }, l.SaveLanguage());
+    }
+
+    [Fact]
     public void Job26_WarningsRateUsRemembersAndOthersCancel()
     {
         ToMenu();

@@ -91,6 +91,21 @@ public class ServiceTests
     }
 
     [Fact]
+    public void BalloonsAreBoughtAsTheProductsAfterTheLlamas()
+    {
+        Game.ToMenu();
+        Game.Run("click SelectLlamaScreen OpenScreen", "click SelectLlamaScreen ChangeBalloonScreen", "click SelectLlamaScreen AddButton", "click SelectLlamaScreen BuyChar");
+        Assert.Contains("Purchase of 'sandwich_balloon': payment declined", Game.Log);
+        UnityPurchasing.AllowNextPurchase();
+        Game.Run("click SelectLlamaScreen BuyChar");
+        Assert.True(Game.God._balloons[1].unlocked);
+        Assert.Equal(1, Game.God.equipedBalloon);
+        Assert.DoesNotContain(Game.God._llamaCollorsData.Skip(1), l => l.unlocked);
+        Assert.Equal(1, PlayerPrefs.GetInt("Balloon1_unlocked"));
+        Game.NoErrors();
+    }
+
+    [Fact]
     public void PaidWorldOpensOnlyThroughAPurchase()
     {
         Game.ToMenu();
