@@ -103,20 +103,8 @@ public static partial class Scenery
         EndlessFinishScreen fin = Make<EndlessFinishScreen>("EndlessFinishScreen", null, false, ("llamaLettersMeshRenderer", 5));
         Add<Animator>(fin.gameObject);
         Add<Animator>(fin.llamaLettersGroup);
-        LlamaBox box = Make<LlamaBox>("LlamaBox", null, false);
-        Add<Animator>(box.gameObject);
-        Add<LlamaReward>(box.llama, ("llamaParts", 2));
-        fin.llamaBox = box.gameObject;
-        TreasureTimeScreen chests = Make<TreasureTimeScreen>("TreasureTimeScreen", null, false);
-        chests._baus = new GameObject[3];
-        for (int i = 0; i < 3; i++)
-        {
-            RewardChest rc = Make<RewardChest>("Chest" + i, chests.gameObject);
-            Add<Animator>(rc.gameObject);
-            rc._treasureTimeScreen = chests;
-            chests._baus[i] = rc.gameObject;
-        }
-        fin.chestTime = chests.gameObject;
+        fin.llamaBox = Box(null).gameObject;
+        fin.chestTime = Chests(null).gameObject;
         e.endlessCompleteCanvas = fin.gameObject;
 
         Blank(e, m, new[] { ("coinsFx", 5), ("llamaLettersCanvas", 5) });

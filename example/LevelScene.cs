@@ -44,20 +44,6 @@ public static partial class Scenery
         Make<SkipLevelButton>("SkipLevelButton", ui);
         LevelComplete complete = Make<LevelComplete>("LevelComplete", ui, false);
 
-        GameObject boxGo = Obj("LlamaBox", ui, false);
-        boxGo.AddComponent<Animator>();
-        LevelPut<LlamaBox>(boxGo, b => b.llama = LevelLlama(boxGo));
-
-        GameObject chests = Obj("TreasureTimeScreen", ui, false);
-        var baus = new GameObject[3];
-        for (int i = 0; i < baus.Length; i++)
-        {
-            baus[i] = Obj("Bau" + i, chests);
-            baus[i].AddComponent<Animator>();
-        }
-        TreasureTimeScreen screen = LevelPut<TreasureTimeScreen>(chests, s => s._baus = baus);
-        foreach (GameObject b in baus) LevelPut<RewardChest>(b, r => r._treasureTimeScreen = screen);
-
         GameObject timeAtack = Obj("FinishTimeAtack", ui, false);
         FinishTimeAtack finish = LevelPut<FinishTimeAtack>(timeAtack, f =>
         {
@@ -65,8 +51,8 @@ public static partial class Scenery
             f.trofeu.AddComponent<MeshRenderer>();
             f.corestrofeus = new[] { new Color(1, 0.8f, 0.2f), new Color(0.75f, 0.75f, 0.8f), new Color(0.8f, 0.5f, 0.2f) };
             f._backcolors = new[] { Color.gray, Color.white };
-            f.llamaBox = boxGo;
-            f.chestTime = chests;
+            f.llamaBox = Box(ui).gameObject;
+            f.chestTime = Chests(ui).gameObject;
         }, ("_materials", 4), ("trofeus", 3), ("_backTrof", 3), ("_rewards", 3), ("rewardGroup", 3), ("trofyTimes", 3), ("prizeNumber", 3), ("prizeIcon", 3));
         // The tiers' prizes as the screen prints them: bronze 40 coins, silver 60, gold a key.
         string[] prizes = { "40", "60", "1" };

@@ -47,22 +47,8 @@ public static partial class Scenery
         LabelObj("SelectLabel", "[SELECT]", skins.selectButton);
         LabelObj("BuyLabel", "[BUY]", skins.buyButton);
 
-        TreasureTimeScreen chests = Make<TreasureTimeScreen>("TreasureTimeScreen", canvas, false);
-        chests._baus = new GameObject[3];
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject c = chests._baus[i] = Obj("Chest" + i, chests.gameObject);
-            Add<Animator>(c);
-            RewardChest chest = c.AddComponent<RewardChest>();
-            chest._treasureTimeScreen = chests;
-            chest._coins = Obj("_coins", c, false);
-            chest._coinsText = TextObj("_coinsText", chest._coins);
-            Blank(chest, c, new (string, int)[0]);
-        }
-
-        LlamaBox box = Make<LlamaBox>("LlamaBox", canvas, false);
-        Add<Animator>(box.gameObject);
-        box.llama = Make<LlamaReward>("LlamaReward", box.gameObject, false, ("llamaParts", 2)).gameObject;
+        Chests(canvas);
+        Box(canvas);
 
         DailyReward daily = Make<DailyReward>("DailyReward", canvas, false, ("dayBack", 5), ("backSprite", 2), ("dayText", 5));
         daily.backColors = new[] { menuGold, Color.white };

@@ -121,6 +121,37 @@ public static partial class Scenery
         return null;
     }
 
+    /// <summary>
+    /// The chest screen with its three chests, as the menu, the levels and the endless results have it.
+    /// </summary>
+    public static TreasureTimeScreen Chests(GameObject parent)
+    {
+        TreasureTimeScreen screen = Make<TreasureTimeScreen>("TreasureTimeScreen", parent, false);
+        screen._baus = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject c = screen._baus[i] = Obj("Chest" + i, screen.gameObject);
+            Add<Animator>(c);
+            RewardChest chest = c.AddComponent<RewardChest>();
+            chest._treasureTimeScreen = screen;
+            chest._coins = Obj("_coins", c, false);
+            chest._coinsText = TextObj("_coinsText", chest._coins);
+            Blank(chest, c, new (string, int)[0]);
+        }
+        return screen;
+    }
+
+    /// <summary>
+    /// The llama box with the llama it reveals.
+    /// </summary>
+    public static LlamaBox Box(GameObject parent)
+    {
+        LlamaBox box = Make<LlamaBox>("LlamaBox", parent, false);
+        Add<Animator>(box.gameObject);
+        Add<LlamaReward>(box.llama, ("llamaParts", 2));
+        return box;
+    }
+
     public static void RegisterScenes()
     {
         Host.RegisterScene("Logo", () => Make<Logo>("Logo"));
