@@ -53,7 +53,7 @@ public class ChalengeLevelManager : MonoBehaviour {
         SoundManager._soundManager.PlayHuntVictoryMusic();
         yield return new WaitForSeconds(0.6f);
         // huntLevel is raised here, so NextScene later loads levelsData[huntLevel - 1], which is
-        // the next hunt; with huntLevel 3 raised to 4, index 3 is loaded.
+        // the next hunt; past the last hunt it goes home.
         God._god.huntLevel++;
         challengeLevelScreen.SetActive(true);
         yield return new WaitForSeconds(0.3f);
@@ -85,8 +85,11 @@ public class ChalengeLevelManager : MonoBehaviour {
     /***********************************************************************************/
     //All Buttons methods
     public void NextScene() {
-        // Index is huntLevel - 1, so huntLevel must be at least 1 and within levelsData for the
-        // current world.
+        // Index is huntLevel - 1, so huntLevel must be at least 1.
+        if (God._god.huntLevel > God._god._wordsData[God._god.currentWorld].levelsData.Length) {
+            HomeScreen();
+            return;
+        }
         string level = God._god._wordsData[God._god.currentWorld].levelsData[God._god.huntLevel - 1].levelName;
         SceneManager.LoadScene(level);           
     }
@@ -95,6 +98,10 @@ public class ChalengeLevelManager : MonoBehaviour {
     /// Same index as NextScene; before CompleteLevel has run this reloads the current hunt level.
     /// </summary>
     public void Retry() {
+        if (God._god.huntLevel > God._god._wordsData[God._god.currentWorld].levelsData.Length) {
+            HomeScreen();
+            return;
+        }
         string level = God._god._wordsData[God._god.currentWorld].levelsData[God._god.huntLevel - 1].levelName;
  
         SceneManager.LoadScene(level);

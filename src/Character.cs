@@ -134,7 +134,7 @@ public class Character : MonoBehaviour {
 
     void Update() {
         if (Input.GetKeyDown(KeyCode.Escape)) {
-            if (!finished&& Time.timeScale == 1) {
+            if (!finished&& Time.timeScale == 1 && PauseScreen._pauseScreen != null) {
                 PauseScreen._pauseScreen.PauseGame();
             }
         }
@@ -160,6 +160,7 @@ public class Character : MonoBehaviour {
         if(_state == State.Moving) {
             if (!grounded) {
                 walkFx.Stop();
+                SoundManager._soundManager.WalkOff();
                 // Flying takes over only after the 0.32 s jump window ends, so a fresh jump keeps
                 // its full upward speed.
                 if (flying && jumpTimer < Time.time) {
@@ -184,6 +185,7 @@ public class Character : MonoBehaviour {
                 }
             } else {
                 walkFx.Play();  
+                SoundManager._soundManager.WalkOn();
                 _rigidbody.velocity = new Vector2(maxVel * _normalizedHorizontalSpeed, _rigidbody.velocity.y);             
             }
         }
@@ -230,6 +232,7 @@ public class Character : MonoBehaviour {
         finished = true;
         _state = State.Stoped;
         walkFx.Stop();
+        SoundManager._soundManager.WalkOff();
         _rigidbody.isKinematic = true;
         _rigidbody.velocity = Vector2.zero;
         if (InGameSceneManager._inGameSceneManager != null) {

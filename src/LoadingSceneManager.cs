@@ -10,7 +10,6 @@ public class LoadingSceneManager : MonoBehaviour
     {
         SoundManager._soundManager.StopMusic();
         AdsManager._adsManager.rewardPlayer = false;
-        God._god.timesPlayed = 0;
         // Frees assets and memory between scenes, while this loading screen is up.
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
@@ -25,6 +24,7 @@ public class LoadingSceneManager : MonoBehaviour
         {
             AnaliticsManager._analiticsManager.SendLevelStats();
         }
+        God._god.timesPlayed = 0;
 
 
         if (God._god.removeAds == 0)

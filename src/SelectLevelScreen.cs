@@ -64,6 +64,8 @@ public class SelectLevelScreen : MonoBehaviour
 		    	fracSec = 99;
 		    
 			totalTimeTxt.text = string.Format ("{0:00}:{1:00}:{2:00}", min, sec, fracSec);
+		}else{
+			totalTimeTxt.text = "";
 		}
 		
 		float total = God._god._wordsData[God._god.currentWorld].levelsData.Length * 3;

@@ -216,6 +216,16 @@ public class LevelTests
     }
 
     [Fact]
+    public void EscapeInAHuntDoesNothingAndNextAfterTheLastHuntGoesHome()
+    {
+        Game.Boot("Hunt_3");
+        Game.Run("wait 1", "tap ToucInput", "key Escape", "wait 6", "click ChalengeLevelManager NextScene");
+        Assert.Equal("Loading", Game.Scene);
+        Assert.Equal("Inicial", Game.God.levelToBeLoaded);
+        Game.NoErrors();
+    }
+
+    [Fact]
     public void Job21_PrizeChestGivesALockedLlamaElseThreeHundredCoins()
     {
         Game.Boot("Hunt_1");

@@ -292,6 +292,11 @@ public class MenuTests
         Image[] trofy = Game.Get<LevelButton>("LevelButton1").trofy;
         Color[] colors = Game.Get<LevelButton>("LevelButton1")._trofyColors;
         Assert.Equal(new[] { colors[0], colors[2], colors[3] }, trofy.Select(t => t.color));
+        // World 2, opened by those trophies: its first level is playable and it has no total yet.
+        Game.Run("key Escape", "drag -200", "wait 1", "click World2 SelectThisWorld", "wait 1");
+        Assert.Equal("", Game.Text("totalTimeTxt"));
+        Assert.True(Game.Get<Button>("LevelButton0").interactable);
+        Assert.False(Game.Get<Button>("LevelButton1").interactable);
     }
 
     [Fact]

@@ -58,11 +58,9 @@ public class ServiceTests
         for (int i = 0; i < pool.Length + 1; i++) sound.PlayDefaultButton();
         Assert.All(pool, s => Assert.True(s.isPlaying));
 
-        sound.WalkOn();
-        sound.walkSource.clip = null;
-        sound.WalkOn();
+        Game.Run("tap ToucInput", "wait 0.3");
         Assert.True(sound.walkSource.isPlaying);
-        sound.WalkOff();
+        Game.Run("tap ToucInput", "wait 0.1");
         Assert.False(sound.walkSource.isPlaying);
         Game.NoErrors();
     }
@@ -146,7 +144,7 @@ public class ServiceTests
         PlayFirstLevel();
         Game.Wait(1.5f);
         Game.Run("click PauseScreen HomeScren", "wait 0.1");
-        Assert.Contains("Analytics LevelStats: scene=W1_L1, deaths=0", Game.Log);
+        Assert.Contains("Analytics LevelStats: scene=W1_L1, deaths=0, timesPlayed=1", Game.Log);
         Game.NoErrors();
     }
 
