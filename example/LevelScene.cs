@@ -54,6 +54,7 @@ public static partial class Scenery
             f.llamaBox = Box(ui).gameObject;
             f.chestTime = Chests(ui).gameObject;
         }, ("_materials", 4), ("trofeus", 3), ("_backTrof", 3), ("_rewards", 3), ("rewardGroup", 3), ("trofyTimes", 3), ("prizeNumber", 3), ("prizeIcon", 3));
+        finish.videoBt.SetActive(true);
         // The tiers' prizes as the screen prints them: bronze 40 coins, silver 60, gold a key.
         string[] prizes = { "40", "60", "1" };
         for (int i = 0; i < prizes.Length; i++) finish.prizeNumber[i].text = prizes[i];

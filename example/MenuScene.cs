@@ -24,6 +24,7 @@ public static partial class Scenery
         LabelObj("SoundLabel", "[SOUND]", settings.gameObject);
         LabelObj("LanguageLabel", "[LANGUAGE]", settings.gameObject);
         LabelObj("RestoreLabel", "[RESTORE]", settings.buttonRestore);
+        settings.buttonRestore.SetActive(true);
 
         SelectLlamaScreen skins = Make<SelectLlamaScreen>("SelectLlamaScreen", canvas, false, ("balloonScreenIcon", 2), ("llamaScreenIcon", 2));
         skins.llama = llama.gameObject;
@@ -61,6 +62,9 @@ public static partial class Scenery
         LabelObj("YesLabel", "[YES]", warning.yesBt);
         LabelObj("NoLabel", "[NO]", warning.noBt);
         LabelObj("OkLabel", "[OK]", warning.okBt);
+        // As the scene holds them: Yes and No shown, OK hidden until a warning asks for it.
+        warning.yesBt.SetActive(true);
+        warning.noBt.SetActive(true);
 
         // Before the worlds: they read the trophy count its Start makes.
         InitialSceneManager manager = Make<InitialSceneManager>("InitialSceneManager", canvas);

@@ -42,14 +42,15 @@ public static class Program
         switch (w[0])
         {
             case "wait": Frames(float.Parse(w[1], CultureInfo.InvariantCulture)); return;
-            case "tap": Host.Pointer(Find(w[1]), true, Input.mousePosition); Host.Frame(); Host.Pointer(Find(w[1]), false, Input.mousePosition); break;
-            case "press": Host.Pointer(Find(w[1]), true, Input.mousePosition); break;
-            case "release": Host.Pointer(Find(w[1]), false, Input.mousePosition); break;
-            case "click": Click(Find(w[1]), w[2], w.Length > 3 ? w[3] : null); break;
+            case "tap": if (!Pressable(Find(w[1]))) return; Host.Pointer(Find(w[1]), true, Input.mousePosition); Host.Frame(); Host.Pointer(Find(w[1]), false, Input.mousePosition); break;
+            case "press": if (!Pressable(Find(w[1]))) return; Host.Pointer(Find(w[1]), true, Input.mousePosition); break;
+            case "release": if (!Pressable(Find(w[1]))) return; Host.Pointer(Find(w[1]), false, Input.mousePosition); break;
+            case "click": if (!Clickable(Find(w[1]))) return; Click(Find(w[1]), w[2], w.Length > 3 ? w[3] : null); break;
             case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
             case "drag": Drag(float.Parse(w[1], CultureInfo.InvariantCulture)); return;
             case "load": SceneManager.LoadScene(w[1]); break;
             case "show": Show(); return;
+            case "where": Where(w[1]); return;
             case "quit": Host.quit = true; return;
             default: Console.WriteLine("Unknown command: " + w[0]); return;
         }
@@ -61,9 +62,36 @@ public static class Program
     /// </summary>
     public static GameObject Find(string name)
     {
-        GameObject g = GameObject.Find(name) ?? Resources.FindObjectsOfTypeAll<Transform>().Select(t => t.gameObject).FirstOrDefault(o => o.name == name);
+        GameObject g = Lookup(name);
         if (g == null) throw new ArgumentException("No object named " + name);
         return g;
+    }
+
+    static GameObject Lookup(string name)
+    {
+        return GameObject.Find(name) ?? Resources.FindObjectsOfTypeAll<Transform>().Select(t => t.gameObject).FirstOrDefault(o => o.name == name);
+    }
+
+    /// <summary>
+    /// A pointer reaches only an active object.
+    /// </summary>
+    static bool Pressable(GameObject target)
+    {
+        if (target.activeInHierarchy) return true;
+        Console.WriteLine(target.name + " is not active: nothing to press");
+        return false;
+    }
+
+    /// <summary>
+    /// A button is pressed only when it is shown and interactable; managers and screens without a
+    /// Button take the call as they are.
+    /// </summary>
+    static bool Clickable(GameObject target)
+    {
+        Button button = target.GetComponent<Button>();
+        if (button == null || (button.interactable && target.activeInHierarchy)) return true;
+        Console.WriteLine(target.name + (button.interactable ? " is not shown" : " is not interactable") + ": nothing to press");
+        return false;
     }
 
     /// <summary>
@@ -96,6 +124,13 @@ public static class Program
         }
         Host.SetMouse(false, start + new Vector3(dx, 0, 0));
         Host.Frame();
+    }
+
+    public static void Where(string name)
+    {
+        GameObject g = Lookup(name);
+        if (g == null) Console.WriteLine(name + " is gone");
+        else Console.WriteLine(name + " at " + g.transform.position + (g.activeInHierarchy ? ", active" : ", inactive"));
     }
 
     public static void Show()

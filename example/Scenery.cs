@@ -189,8 +189,12 @@ public static partial class Scenery
             b.balloonPrefab = Obj(b.name, assets);
         }
 
-        Make<SoundManager>("SoundManager", null, true, ("_audiosSources", 8), ("_audioControlled", 4), ("llamaDeathVoices", 3),
+        SoundManager sound = Make<SoundManager>("SoundManager", null, true, ("_audiosSources", 8), ("_audioControlled", 4), ("llamaDeathVoices", 3),
             ("llamaJumpVoices", 3), ("llamaGetArtefactVoices", 3), ("llamaCompleteLevelVoices", 3), ("llamaEnterGameVoices", 3));
+        // The looped sources play the clip their inspector gives them.
+        sound.walkSource.clip = new AudioClip { name = "walk" };
+        sound.walkSource.loop = true;
+        sound.coinSource.clip = new AudioClip { name = "coin" };
 
         LocalizationManager localization = Make<LocalizationManager>("LocalizationManager");
         localization._languages = new List<Language> {

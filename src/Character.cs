@@ -185,7 +185,7 @@ public class Character : MonoBehaviour {
                 }
             } else {
                 walkFx.Play();  
-                SoundManager._soundManager.WalkOn();
+                if (Time.timeScale == 1) SoundManager._soundManager.WalkOn();
                 _rigidbody.velocity = new Vector2(maxVel * _normalizedHorizontalSpeed, _rigidbody.velocity.y);             
             }
         }

@@ -109,8 +109,9 @@ namespace UnityEngine
                 Time.deltaTime = dt;
             }
 
-            foreach (MonoBehaviour b in behaviours.ToArray())
-                if (b.onEnabled && b.started && !b.destroyed) Call(b, "Update");
+            // A behaviour enabled during the pass gets its first Update in the next frame.
+            foreach (MonoBehaviour b in behaviours.Where(b => b.onEnabled && b.started).ToArray())
+                if (b.onEnabled && !b.destroyed) Call(b, "Update");
 
             foreach (MonoBehaviour b in behaviours.ToArray())
                 foreach (Coroutine c in b.coroutines.ToArray())

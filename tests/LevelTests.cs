@@ -72,10 +72,13 @@ public class LevelTests
         float x = Llama.transform.position.x;
         Game.Run("wait 0.5");
         Assert.Equal(x, Llama.transform.position.x);
+        Assert.False(SoundManager._soundManager.walkSource.isPlaying);
         Game.Run("key Escape", "wait 0.5");
         Assert.False(Game.Active("PauseScreen"));
         Assert.True(Llama.transform.position.x > x + 0.5f);
-        Game.Run("click PauseScreen PauseGame", "click PauseScreen Retry");
+        Game.Run("key Escape");
+        Assert.True(Game.Active("PauseScreen"));
+        Game.Run("click PauseScreen Retry");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("Loading", Game.Scene);
         Game.Run("wait 1.5");
@@ -111,6 +114,7 @@ public class LevelTests
         Assert.Equal(new[] { "Reached!", "Reached!", "Reached!" }, Enumerable.Range(0, 3).Select(i => Game.Text("trofyTimes" + i)));
         Assert.Equal(1, Game.God._wordsData[1].levelsData[0].currentTrofy);
         Assert.Equal((100, 1), (Game.God.totalCoins, Game.God.totalMedals));
+        Assert.True(Game.Get<FinishTimeAtack>("FinishTimeAtack").videoBt.activeSelf);
         Game.Run("click FinishTimeAtack ShowRewardedVideo", "wait 1");
         Assert.Equal((200, 2), (Game.God.totalCoins, Game.God.totalMedals));
         Assert.Equal("500", Game.Text("boxCost"));

@@ -184,6 +184,7 @@ public class MenuTests
         ToMenu();
         Game.Run("click Settings OpenScreen");
         Assert.False(Game.Active("MainScreen"));
+        Assert.True(Game.Active("RestoreLabel"));
         Game.Run("click Settings SoundSwitch");
         Assert.Equal(0, AudioListener.volume);
         Game.Run("click Settings SoundSwitch");
@@ -194,7 +195,9 @@ public class MenuTests
         Game.Run("click Settings QuametraGamesProfile", "key Escape", "wait 0.1");
         Assert.Contains("OpenURL: market://details?id=com.example.mombocombo3D", Game.Log);
         Assert.True(Game.Active("MainScreen"));
-        Game.Run("click LlamaWarning NoCoinsLlama", "click LlamaWarning YesStore");
+        Game.Run("click LlamaWarning NoCoinsLlama");
+        Assert.True(Game.Active("YesLabel") && Game.Active("NoLabel"));
+        Game.Run("click LlamaWarning YesStore");
         Assert.True(Game.Active("Settings"));
         Assert.False(Game.Active("SelectWorldScreen"));
         Game.NoErrors();
