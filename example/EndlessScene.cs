@@ -106,6 +106,7 @@ public static partial class Scenery
         fin.llamaBox = Box(null).gameObject;
         fin.chestTime = Chests(null).gameObject;
         e.endlessCompleteCanvas = fin.gameObject;
+        CoinsFx(fin.doubleCoinsParticles, fin.totalCoinsText);
 
         Blank(e, m, new[] { ("coinsFx", 5), ("llamaLettersCanvas", 5) });
         e.fire.SetActive(true);

@@ -70,6 +70,9 @@ public static partial class Scenery
         InitialSceneManager manager = Make<InitialSceneManager>("InitialSceneManager", canvas);
         manager.dailyRewardScreen = daily.gameObject;
         manager.disableOnChestOpen = new[] { main, carousel };
+        // The reward's coins stay on the canvas once the daily screen closes.
+        daily.particles2D.transform.SetParent(canvas.transform, false);
+        CoinsFx(daily.particles2D, manager.coins);
 
         // Places sit 2.99 units apart in worldGroup, which slides from 0 to -7 * 2.99.
         SelectWorldScreen worlds = Add<SelectWorldScreen>(carousel, ("squares", 8));

@@ -130,7 +130,8 @@ public static class Program
     {
         GameObject g = Lookup(name);
         if (g == null) Console.WriteLine(name + " is gone");
-        else Console.WriteLine(name + " at " + g.transform.position + (g.activeInHierarchy ? ", active" : ", inactive"));
+        else Console.WriteLine(name + " at " + g.transform.position + (g.activeInHierarchy ? ", active" : ", inactive")
+            + (g.GetComponent<Renderer>()?.material != null ? ", texture offset " + g.GetComponent<Renderer>().material.mainTextureOffset : ""));
     }
 
     public static void Show()

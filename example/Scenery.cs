@@ -108,7 +108,9 @@ public static partial class Scenery
         if (t.Assembly != typeof(GameObject).Assembly || t == typeof(TextAsset)) return null;
         if (typeof(Component).IsAssignableFrom(t))
         {
-            var g = new GameObject(name, t == typeof(RectTransform) ? new[] { t } : new Type[0]);
+            // UI objects (texts, images) stand on a RectTransform, as in a canvas.
+            bool ui = t == typeof(RectTransform) || typeof(Graphic).IsAssignableFrom(t);
+            var g = new GameObject(name, ui ? new[] { typeof(RectTransform) } : new Type[0]);
             g.transform.SetParent(owner.transform, false);
             return t == typeof(RectTransform) ? g.transform : g.AddComponent(t);
         }
@@ -138,7 +140,25 @@ public static partial class Scenery
             chest._coinsText = TextObj("_coinsText", chest._coins);
             Blank(chest, c, new (string, int)[0]);
         }
+        // The key a video earns flies to the key counter; shown at first, its Start hides it.
+        screen.currentKeys.transform.localPosition = new Vector3(4, 3, 0);
+        screen.keyFx.SetActive(true);
+        LevelPut<KeyBullet>(screen.keyFx, k => { k.target = screen.currentKeys.transform; k.maxArcHeght = 1; });
         return screen;
+    }
+
+    /// <summary>
+    /// A coin effect: three coins that fly to the coin counter once the effect is shown.
+    /// </summary>
+    public static void CoinsFx(GameObject fx, Text counter)
+    {
+        counter.transform.localPosition = new Vector3(4, 3, 0);
+        for (int i = 0; i < 3; i++)
+        {
+            var coin = new GameObject("CoinEarned" + i, typeof(RectTransform));
+            coin.transform.SetParent(fx.transform, false);
+            LevelPut<CoinEarnedMovement>(coin, c => c._target = (RectTransform)counter.transform);
+        }
     }
 
     /// <summary>

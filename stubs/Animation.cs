@@ -1,18 +1,20 @@
 // Stands in for Unity's Animator and ParticleSystem (records state names and parameters, and calls
-// the events the host gave a state's clip).
+// the events and switches the objects the host gave a state's clip).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     /// <summary>
     /// A clip's event: time seconds after the state is played, functionName is called on the
-    /// animator's object.
+    /// animator's object; or, when target is set, the clip switches that object on or off (active).
     /// </summary>
     public class AnimationEvent
     {
         public string state;
         public float time;
         public string functionName;
+        public GameObject target;
+        public bool active;
     }
 
     public class Animator : Behaviour
@@ -35,7 +37,7 @@ namespace UnityEngine
             currentState = stateName;
             plays++;
             foreach (AnimationEvent e in events)
-                if (e.state == stateName) Host.animationEvents.Add((this, plays, e.functionName, Time.time + e.time));
+                if (e.state == stateName) Host.animationEvents.Add((this, plays, e, Time.time + e.time));
         }
 
         public void SetBool(string name, bool value) { bools[name] = value; }

@@ -30,7 +30,7 @@ namespace UnityEngine
         public static readonly List<string> errors = new List<string>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
-        internal static readonly List<(Animator animator, int play, string method, float at)> animationEvents = new List<(Animator, int, string, float)>();
+        internal static readonly List<(Animator animator, int play, AnimationEvent clip, float at)> animationEvents = new List<(Animator, int, AnimationEvent, float)>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static string pendingScene;
         internal static AsyncOperation pendingOperation;
@@ -121,7 +121,9 @@ namespace UnityEngine
             {
                 if (e.at > Time.time) continue;
                 animationEvents.Remove(e);
-                if (e.animator && e.animator.plays == e.play && e.animator.gameObject.activeInHierarchy) e.animator.gameObject.Send(e.method, null);
+                if (!e.animator || e.animator.plays != e.play || !e.animator.gameObject.activeInHierarchy) continue;
+                if (e.clip.target != null) e.clip.target.SetActive(e.clip.active);
+                else e.animator.gameObject.Send(e.clip.functionName, null);
             }
 
             foreach (var d in destroyQueue.ToArray())

@@ -95,34 +95,29 @@ public class EndlessTests
     }
 
     [Fact]
-    public void EffectsKeyCoinsTextureSpiritAndShake()
+    public void Job14_KeyAndCoinsFlyToTheirCountersBackgroundScrollsSpiritRisesCameraShakes()
     {
-        Game.Boot("Endless");
-        KeyBullet key = null;
-        CoinEarnedMovement coin = null;
-        CrazyFx fx = null;
-        Host.Build(() =>
-        {
-            key = Scenery.Make<KeyBullet>("KeyBullet");
-            key.target = Scenery.Obj("KeyTarget", new Vector3(4, 2, 0)).transform;
-            key.maxArcHeght = 1;
-            coin = Scenery.Add<CoinEarnedMovement>(new GameObject("CoinEarned", typeof(RectTransform)));
-            coin._target = (RectTransform)new GameObject("CoinTarget", typeof(RectTransform)).transform;
-            coin._target.position = new Vector3(10, 0, 0);
-            fx = Scenery.Make<CrazyFx>("CrazyFx");
-        });
-        Game.Wait(0.1f);
-        Assert.False(key.gameObject.activeSelf || coin._image.enabled);
-        key.gameObject.SetActive(true);
-        Game.Wait(0.4f);
+        Game.Boot("W1_L1");
+        Game.Run("wait 1");
+        Assert.InRange(Game.Get<CrazyFx>("Background")._mat.mainTextureOffset.x, 0.01f, 0.99f);
+        Game.Run("tap ToucInput", "wait 7", "click LevelComplete ShowRewardedVideo", "wait 0.1");
+        GameObject coin = Game.Find("CoinEarned0");
+        Vector3 counter = Game.Get<LevelComplete>("LevelComplete").coins.transform.position;
+        Assert.True(Vector3.Distance(coin.transform.position, counter) > 1.2f);
+        Game.Wait(3);
+        Assert.False(coin.activeSelf);
+        Assert.InRange(Vector3.Distance(coin.transform.position, counter), 0, 1.2f);
+        Game.Run("click TreasureTimeScreen OpenScreen", "wait 0.1");
+        GameObject key = Game.Find("keyFx");
+        Assert.False(key.activeSelf);
+        Game.Run("click TreasureTimeScreen ShowRewardedVideo", "wait 0.7");
+        Assert.True(key.activeSelf);
         Assert.InRange(key.transform.position.x, 0.5f, 3.5f);
         Game.Wait(1);
-        Assert.False(key.gameObject.activeSelf);
-        Assert.InRange(fx._mat.mainTextureOffset.x, 0.01f, 0.99f);
-        Game.Wait(3);
-        Assert.False(coin.gameObject.activeSelf);
-        Assert.InRange(Vector3.Distance(coin.transform.position, coin._target.position), 0, 1.2f);
+        Assert.False(key.activeSelf);
+        Game.NoErrors();
 
+        Game.Boot("Endless");
         Vector3 cam = M._camTransform.position;
         Play(() => { if (!Runner.finished) cam = M._camTransform.position; return Runner.finished; }, false);
         Assert.InRange(Vector3.Distance(cam, M._camTransform.position), 0.0001f, 0.05f);
