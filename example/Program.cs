@@ -129,9 +129,13 @@ public static class Program
     public static void Where(string name)
     {
         GameObject g = Lookup(name);
-        if (g == null) Console.WriteLine(name + " is gone");
-        else Console.WriteLine(name + " at " + g.transform.position + (g.activeInHierarchy ? ", active" : ", inactive")
-            + (g.GetComponent<Renderer>()?.material != null ? ", texture offset " + g.GetComponent<Renderer>().material.mainTextureOffset : ""));
+        if (g == null)
+        {
+            Console.WriteLine(name + " is gone");
+            return;
+        }
+        Material texture = g.GetComponent<Renderer>()?.material;
+        Console.WriteLine(name + " at " + g.transform.position + (g.activeInHierarchy ? ", active" : ", inactive") + (texture != null ? ", texture offset " + texture.mainTextureOffset : ""));
     }
 
     public static void Show()
