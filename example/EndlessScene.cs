@@ -124,11 +124,7 @@ public static partial class Scenery
         Solid("Floor", new Vector3(5, -0.5f, 0), new Vector2(10, 1), "Ground", g);
         if (hazard > 0)
         {
-            GameObject h = Obj("Hazard", new Vector3(hazard, 0.1f, 0), g);
-            BoxCollider2D t = h.AddComponent<BoxCollider2D>();
-            t.size = new Vector2(0.2f, 0.2f);
-            t.isTrigger = true;
-            h.AddComponent<BaseEnemy>();
+            Trigger("Hazard", new Vector3(hazard, 0.1f, 0), new Vector2(0.2f, 0.2f), g).AddComponent<BaseEnemy>();
         }
         if (letter > 0) b.llamaCoinPosition = Obj("llamaCoinPosition", new Vector3(letter, 0.3f, 0), g).transform;
         b.coinsPosition = new Transform[coins.Length];
@@ -141,10 +137,8 @@ public static partial class Scenery
     /// </summary>
     static GameObject Pickup<T>(string name, GameObject parent) where T : Component
     {
-        GameObject g = Obj(name, parent, false);
-        BoxCollider2D t = g.AddComponent<BoxCollider2D>();
-        t.size = new Vector2(0.3f, 0.3f);
-        t.isTrigger = true;
+        GameObject g = Trigger(name, Vector3.zero, new Vector2(0.3f, 0.3f), parent);
+        g.SetActive(false);
         g.AddComponent<T>();
         return g;
     }

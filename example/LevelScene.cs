@@ -145,11 +145,9 @@ public static partial class Scenery
     /// </summary>
     static void LevelPart(int id, float x, GameObject parent)
     {
-        GameObject g = Obj("Objective" + id, new Vector3(x, 0.3f), parent);
+        GameObject g = Trigger("Objective" + id, new Vector3(x, 0.3f), new Vector2(0.4f, 0.6f), parent);
         g.AddComponent<Animator>();
-        var box = g.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(0.4f, 0.6f);
-        box.isTrigger = true;
+        BoxCollider2D box = g.GetComponent<BoxCollider2D>();
         box.enabled = id == 0;
         GameObject model = Obj("model", g);
         model.AddComponent<MeshRenderer>();
@@ -181,15 +179,6 @@ public static partial class Scenery
             case "W4_L2": LevelTeleporters(cenario); break;
             case "W4_L3": LevelDoors(cenario); break;
         }
-    }
-
-    static GameObject Trigger(string name, Vector3 position, Vector2 size, GameObject parent)
-    {
-        GameObject g = Obj(name, position, parent);
-        BoxCollider2D box = g.AddComponent<BoxCollider2D>();
-        box.size = size;
-        box.isTrigger = true;
-        return g;
     }
 
     /// <summary>

@@ -42,10 +42,20 @@ public static class Program
         switch (w[0])
         {
             case "wait": Frames(float.Parse(w[1], CultureInfo.InvariantCulture)); return;
-            case "tap": if (!Pressable(Find(w[1]))) return; Host.Pointer(Find(w[1]), true, Input.mousePosition); Host.Frame(); Host.Pointer(Find(w[1]), false, Input.mousePosition); break;
-            case "press": if (!Pressable(Find(w[1]))) return; Host.Pointer(Find(w[1]), true, Input.mousePosition); break;
-            case "release": if (!Pressable(Find(w[1]))) return; Host.Pointer(Find(w[1]), false, Input.mousePosition); break;
-            case "click": if (!Clickable(Find(w[1]))) return; Click(Find(w[1]), w[2], w.Length > 3 ? w[3] : null); break;
+            case "tap":
+            case "press":
+            case "release":
+                GameObject touched = Find(w[1]);
+                if (!Pressable(touched)) return;
+                if (w[0] != "release") Host.Pointer(touched, true, Input.mousePosition);
+                if (w[0] == "tap") Host.Frame();
+                if (w[0] != "press") Host.Pointer(touched, false, Input.mousePosition);
+                break;
+            case "click":
+                GameObject clicked = Find(w[1]);
+                if (!Clickable(clicked)) return;
+                Click(clicked, w[2], w.Length > 3 ? w[3] : null);
+                break;
             case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
             case "drag": Drag(float.Parse(w[1], CultureInfo.InvariantCulture)); return;
             case "load": SceneManager.LoadScene(w[1]); break;

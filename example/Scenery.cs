@@ -58,6 +58,18 @@ public static partial class Scenery
     }
 
     /// <summary>
+    /// A trigger box: what the runner walks through (a part, a pickup, a hazard, a switch).
+    /// </summary>
+    public static GameObject Trigger(string name, Vector3 position, Vector2 size, GameObject parent)
+    {
+        GameObject g = Obj(name, position, parent);
+        BoxCollider2D box = g.AddComponent<BoxCollider2D>();
+        box.size = size;
+        box.isTrigger = true;
+        return g;
+    }
+
+    /// <summary>
     /// Adds a component; a script's empty references are filled with blank placeholders under its
     /// object, and its arrays get the lengths given as ("field", length).
     /// </summary>

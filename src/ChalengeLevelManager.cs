@@ -95,16 +95,10 @@ public class ChalengeLevelManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Same index as NextScene; before CompleteLevel has run this reloads the current hunt level.
+    /// Loads as NextScene does; before CompleteLevel has run that is the current hunt level again.
     /// </summary>
     public void Retry() {
-        if (God._god.huntLevel > God._god._wordsData[God._god.currentWorld].levelsData.Length) {
-            HomeScreen();
-            return;
-        }
-        string level = God._god._wordsData[God._god.currentWorld].levelsData[God._god.huntLevel - 1].levelName;
- 
-        SceneManager.LoadScene(level);
+        NextScene();
     }
        
     public void HomeScreen() {
