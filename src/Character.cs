@@ -188,6 +188,8 @@ public class Character : MonoBehaviour {
                 if (Time.timeScale == 1) SoundManager._soundManager.WalkOn();
                 _rigidbody.velocity = new Vector2(maxVel * _normalizedHorizontalSpeed, _rigidbody.velocity.y);             
             }
+        } else {
+            SoundManager._soundManager.WalkOff();
         }
 
         //Check Wall

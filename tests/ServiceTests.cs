@@ -62,6 +62,10 @@ public class ServiceTests
         Assert.True(sound.walkSource.isPlaying);
         Game.Run("tap ToucInput", "wait 0.1");
         Assert.False(sound.walkSource.isPlaying);
+        Game.Run("wait 1");
+        Assert.True(sound.walkSource.isPlaying);
+        Game.Run("click ToucInput Restart", "wait 0.1");
+        Assert.False(sound.walkSource.isPlaying);
         Game.NoErrors();
     }
 
