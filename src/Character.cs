@@ -234,7 +234,6 @@ public class Character : MonoBehaviour {
         finished = true;
         _state = State.Stoped;
         walkFx.Stop();
-        SoundManager._soundManager.WalkOff();
         _rigidbody.isKinematic = true;
         _rigidbody.velocity = Vector2.zero;
         if (InGameSceneManager._inGameSceneManager != null) {
