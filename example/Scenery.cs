@@ -152,8 +152,10 @@ public static partial class Scenery
             chest._coinsText = TextObj("_coinsText", chest._coins);
             Blank(chest, c, new (string, int)[0]);
         }
-        // The key a video earns flies to the key counter; shown at first, its Start hides it.
+        // The key a video earns flies from the video button to the key counter; shown at first, its
+        // Start hides it.
         screen.currentKeys.transform.localPosition = new Vector3(4, 3, 0);
+        screen.videoBt.transform.localPosition = screen.keyFx.transform.localPosition = new Vector3(-4, -3, 0);
         screen.keyFx.SetActive(true);
         LevelPut<KeyBullet>(screen.keyFx, k => { k.target = screen.currentKeys.transform; k.maxArcHeght = 1; });
         return screen;

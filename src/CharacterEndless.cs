@@ -300,6 +300,7 @@ public class CharacterEndless : MonoBehaviour
         _normalizedHorizontalSpeed = _direction;
         // Resets the model to face right to match _direction = 1 set above.
         _model.eulerAngles = Vector3.zero;
+        StartCoroutine(StuckUpdate());
     }
 
     void OnTriggerEnter2D(Collider2D other)

@@ -409,10 +409,8 @@ public class EndlessSceneManager: MonoBehaviour
    {
       // Cleared first so a flag left by an earlier video does not count for this one.
       AdsManager._adsManager.rewardPlayer = false;
-      continued = true;
       AdsManager._adsManager.ShowRewardBasedVideo();
       StartCoroutine(GetReward());
-      StartCoroutine(ContinueRestart());
    }
 
 private IEnumerator GetReward()
@@ -420,11 +418,14 @@ private IEnumerator GetReward()
    AnaliticsManager._analiticsManager.VideoCount("Video_Revive");
    while (!AdsManager._adsManager.rewardPlayer)
    {
+      // The countdown ran out or a medal was used first: a later reward revives nothing.
+      if (!continueGroup.activeSelf) yield break;
       yield return null;
    }
 
    continued = true;
    AdsManager._adsManager.rewardPlayer = false;
+   StartCoroutine(ContinueRestart());
 }
 
    /// <summary>

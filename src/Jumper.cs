@@ -17,18 +17,17 @@ public class Jumper : MonoBehaviour
         // jumped blocks further triggers until Rearm clears it.
         if (!jumped)
         {
-            jumped = true;
             // The Rigidbody2D is looked for on the collider, then its parent, then its
             // grandparent.
             if (other.GetComponent<Rigidbody2D>() != null)
             {
                 Jump(other.GetComponent<Rigidbody2D>());
             }
-            else if (other.transform.parent.GetComponent<Rigidbody2D>() != null)
+            else if (other.transform.parent != null && other.transform.parent.GetComponent<Rigidbody2D>() != null)
             {
                 Jump(other.transform.parent.GetComponent<Rigidbody2D>());
             }
-            else if (other.transform.parent.parent.GetComponent<Rigidbody2D>() != null)
+            else if (other.transform.parent != null && other.transform.parent.parent != null && other.transform.parent.parent.GetComponent<Rigidbody2D>() != null)
             {
                 Jump(other.transform.parent.parent.GetComponent<Rigidbody2D>());
             }
@@ -37,6 +36,7 @@ public class Jumper : MonoBehaviour
 
     public void Jump(Rigidbody2D rig)
     {
+        jumped = true;
         GetComponent<BoxCollider2D>().enabled = false;
         _models[0].SetActive(false);
         _models[1].SetActive(true);

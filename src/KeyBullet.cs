@@ -14,6 +14,11 @@ public class KeyBullet : MonoBehaviour
     public Transform target;
     float minDistanceToUnit = 0.3f;
 
+    void Awake()
+    {
+        launchStartLocation = transform.position;
+    }
+
     void Start()
     {
         gameObject.SetActive(false);

@@ -85,6 +85,10 @@ public class LlamaBox : MonoBehaviour
 
     public void BuyLlama()
     {
+        if (God._god.totalCoins < 500 + 50 * God._god.llamaBoxOpened)
+        {
+            return;
+        }
         SoundManager._soundManager.ButtonConfirm();
         // Back and buy are hidden until the reveal ends so the screen cannot close or buy twice
         // mid-animation.

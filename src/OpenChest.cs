@@ -64,7 +64,7 @@ public class OpenChest : MonoBehaviour
 		{
 			prizeCoins.SetActive(true);
 			God._god.totalCoins += 300;
-			textShine.gameObject.SetActive(false);
+			textShine.gameObject.SetActive(true);
 			textShine.text = 300 + " " + LocalizationManager.Localize("[MONEY]");
 		}
 		

@@ -79,7 +79,7 @@ public class RewardChest : MonoBehaviour
 				}
 			}
 			rewardType = 2;
-			amount = 1;
+			amount = lockedBalloons.Count > 0 ? lockedBalloons[0] : 1;
 			lastBalloonCreated = Instantiate(God._god._balloons[amount].balloonPrefab, _balloon.transform);
 			God._god._balloons[amount].unlocked = true;
 			_balloon.SetActive(true);

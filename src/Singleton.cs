@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Lazy shared instance: an existing T is found in the scene, otherwise a GameObject named after T
-/// is created. A created one is kept across scene loads.
+/// is created. Either one is kept across scene loads.
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
     private static object _lock = new object ();
@@ -33,9 +33,8 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
                         var singleton = new GameObject ();
                         _instance = singleton.AddComponent<T> ();
                         singleton.name = (typeof (T)).ToString ();
-
-                        DontDestroyOnLoad (_instance);
                     }
+                    DontDestroyOnLoad (_instance);
                 }
 
                 return _instance;

@@ -37,6 +37,7 @@ public class Skull : MonoBehaviour {
 
     void DesactiveTrap () {
         active = false;
+        GetComponent<MeshRenderer> ().material = _materials[0];
         _anim.Play ("Empty");
         // _modelsDesactivated is indexed in step with _modelsActivated, so it must be at least as
         // long.

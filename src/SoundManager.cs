@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Persistent singleton. One-shot sounds rotate through the _audiosSources pool, so each new sound
-/// takes the next slot instead of cutting off the one just started. Every Play method sets the
-/// volume and clip on the current slot, plays it, and then advances the index.
+/// takes the next slot instead of cutting off the one just started. Every one-shot Play method
+/// sets the volume and clip on the current slot, plays it, and then advances the index.
 /// </summary>
 public class SoundManager : MonoBehaviour {
 
@@ -95,7 +95,7 @@ public class SoundManager : MonoBehaviour {
         {
             return;
         }
-        _audiosSources[currentAudioSource].volume = 0.5f;
+        musicSouce.volume = 0.5f;
         musicSouce.clip = menuMusic;
         musicSouce.Play();
         currentMusicPlaying = "Menu";
@@ -106,7 +106,7 @@ public class SoundManager : MonoBehaviour {
         {
             return;
         }
-        _audiosSources[currentAudioSource].volume = 0.5f;
+        musicSouce.volume = 0.5f;
         musicSouce.clip = inGameMusic;
         musicSouce.Play();
         currentMusicPlaying = "InGame";
@@ -117,7 +117,7 @@ public class SoundManager : MonoBehaviour {
         {
             return;
         }
-        _audiosSources[currentAudioSource].volume = 0.5f;
+        musicSouce.volume = 0.5f;
         musicSouce.clip = victoryMusic;
         musicSouce.Play();
         currentMusicPlaying = "Victory";
@@ -129,7 +129,7 @@ public class SoundManager : MonoBehaviour {
         if (currentMusicPlaying == "InGame") {
             return;
         }
-        _audiosSources[currentAudioSource].volume = 0.5f;
+        musicSouce.volume = 0.5f;
         musicSouce.clip = huntMusic;
         musicSouce.Play();
         currentMusicPlaying = "InGame";
@@ -140,7 +140,7 @@ public class SoundManager : MonoBehaviour {
         if (currentMusicPlaying == "Victory") {
             return;
         }
-        _audiosSources[currentAudioSource].volume = 0.5f;
+        musicSouce.volume = 0.5f;
         musicSouce.clip = huntVictory;
         musicSouce.Play();
         currentMusicPlaying = "Victory";

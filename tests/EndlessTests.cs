@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -64,6 +65,15 @@ public class EndlessTests
         Assert.False(Game.Active("continueGroup"));
         Assert.True(Game.Active("EndlessFinishScreen"));
         Game.NoErrors();
+
+        // A video that never rewards revives nothing: the countdown runs out to the results.
+        Game.Boot("Endless");
+        Play(() => M.points > 100);
+        Die();
+        typeof(GoogleMobileAds.Api.Ad).GetField("loaded", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GoogleMobileAds.Api.RewardBasedVideoAd.Instance, false);
+        Game.Run("click EndlessSceneManager RewardVideo", "wait 3");
+        Assert.True(Runner.finished && Game.Active("EndlessFinishScreen"));
+        Game.NoErrors();
     }
 
     [Fact]
@@ -110,10 +120,10 @@ public class EndlessTests
         Game.Run("click TreasureTimeScreen OpenScreen", "wait 0.1");
         GameObject key = Game.Find("keyFx");
         Assert.False(key.activeSelf);
-        Game.Run("click TreasureTimeScreen ShowRewardedVideo", "wait 0.7");
+        Game.Run("click TreasureTimeScreen ShowRewardedVideo", "wait 0.32");
         Assert.True(key.activeSelf);
-        Assert.InRange(key.transform.position.x, 0.5f, 3.5f);
-        Game.Wait(1);
+        Assert.True(key.transform.position.y < -2);
+        Game.Wait(1.4f);
         Assert.False(key.activeSelf);
         Game.NoErrors();
 

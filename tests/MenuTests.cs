@@ -137,6 +137,10 @@ public class MenuTests
         Game.Run("click LlamaBox Back");
         Game.Find("LlamaBox").SetActive(true);
         Assert.Equal("550", Game.Text("llamaCostText"));
+        Game.God.totalCoins = 549;
+        Game.Run("click LlamaBox BuyLlama", "wait 2");
+        Assert.Equal(549, Game.God.totalCoins);
+        Assert.Equal(locked - 1, Game.God._llamaCollorsData.Count(l => !l.unlocked));
         Game.NoErrors();
     }
 
