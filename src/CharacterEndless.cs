@@ -88,20 +88,20 @@ public class CharacterEndless : MonoBehaviour
 
     void SetLlamaSkin()
     {
-        int i = God._god.currentLlama;
-        for (int s = 0; s < llamaParts.Length; s++) {
-            llamaParts[s].material = God._god._llamaCollorsData[i].materialLlama;
+        int llamaId = God._god.currentLlama;
+        for (int i = 0; i < llamaParts.Length; i++) {
+            llamaParts[i].material = God._god._llamaCollorsData[llamaId].materialLlama;
         }
         // Index 0 has no hat or collar; every other index must supply materials and meshes for
         // both.
-        if (i == 0) {
+        if (llamaId == 0) {
             hat.gameObject.SetActive(false);
             colar.gameObject.SetActive(false);
         } else {
-            hat.material = God._god._llamaCollorsData[i].hat;
-            colar.material = God._god._llamaCollorsData[i].colar;
-            hat.sharedMesh = God._god._llamaCollorsData[i].hatMesh;
-            colar.sharedMesh = God._god._llamaCollorsData[i].colarMesh;
+            hat.material = God._god._llamaCollorsData[llamaId].hat;
+            colar.material = God._god._llamaCollorsData[llamaId].colar;
+            hat.sharedMesh = God._god._llamaCollorsData[llamaId].hatMesh;
+            colar.sharedMesh = God._god._llamaCollorsData[llamaId].colarMesh;
         }
     }
 
@@ -231,14 +231,14 @@ public class CharacterEndless : MonoBehaviour
         jumpFx.transform.position = _transform.position - new Vector3(0, 0.1f, 0);
 
         // Int Range excludes the upper bound, so this picks Jumping_2 or Jumping_3.
-        var jumpType = Random.Range(2, 4);
-        string text = "Jumping_" + jumpType;
+        var variation = Random.Range(2, 4);
+        string animationName = "Jumping_" + variation;
 
 
         // Toggling off then on restarts the effect even if it is still playing.
         jumpFx.SetActive(false);
         _anim.SetBool("Ground", false);
-        _anim.Play(text, 0, 0);
+        _anim.Play(animationName, 0, 0);
         jumpFx.SetActive(true);
         SoundManager._soundManager.PlayJump();
     }
@@ -256,13 +256,13 @@ public class CharacterEndless : MonoBehaviour
             _rigidbody.velocity = new Vector2(_rigidbody.velocity.x, jumpHeight);
             jumpFx.transform.position = _transform.position - new Vector3(0, 0.1f, 0);
 
-            var jumpType = Random.Range(2, 4);
-            string text = "Jumping_" + jumpType;
+            var variation = Random.Range(2, 4);
+            string animationName = "Jumping_" + variation;
 
 
             jumpFx.SetActive(false);
             _anim.SetBool("Ground", false);
-            _anim.Play(text, 0, 0);
+            _anim.Play(animationName, 0, 0);
             jumpFx.SetActive(true);
             SoundManager._soundManager.PlayJump();
         }

@@ -95,13 +95,13 @@ public class EndlessFinishScreen : MonoBehaviour
     }
     public void SetBoxButton()
     {
-        int unLockCharact = 0;
+        int unlockedLlamas = 0;
         for (int i = 0; i < God._god._llamaCollorsData.Length; i++)
         {
             if (God._god._llamaCollorsData[i].unlocked)
-                unLockCharact++;
+                unlockedLlamas++;
         }
-        if (unLockCharact < God._god._llamaCollorsData.Length)
+        if (unlockedLlamas < God._god._llamaCollorsData.Length)
         {
             llamaBoxButton.SetActive(true);
             // Box price grows 50 per box opened, e.g. 2 opened costs 600.

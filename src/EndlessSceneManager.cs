@@ -28,7 +28,7 @@ public class EndlessSceneManager: MonoBehaviour
    public Text coinsRevive;
    bool continued;
    bool revive;
-   float _p;
+   float lastScoredX;
    
    public int[] worldsDistaces;
    
@@ -130,9 +130,9 @@ public class EndlessSceneManager: MonoBehaviour
        }
 
        // Int overload, so a whole number from 0 to 9.
-       float a = Random.Range(0, 10);
+       float roll = Random.Range(0, 10);
 
-       if (a < llamaLetterChance)
+       if (roll < llamaLetterChance)
        {
           lastLetterPos = (int)v.x; 
           llamaLettersPrefabs[currentletter].transform.position = v;
@@ -219,9 +219,9 @@ public class EndlessSceneManager: MonoBehaviour
       {
          yield return null;
       }
-      _p = CharacterEndless._character._transform.position.x;
-      bool t = true;
-      while(t)
+      lastScoredX = CharacterEndless._character._transform.position.x;
+      bool following = true;
+      while(following)
       {
          // The loop ends for good once the character finishes or stops facing +x. ContinueRestart
          // starts a new one.
@@ -230,18 +230,18 @@ public class EndlessSceneManager: MonoBehaviour
             cameraTarget = new Vector3(CharacterEndless._character._transform.position.x + offsetX , offsetY , _camTransform.position.z);
             _camTransform.position = Vector3.Lerp(_camTransform.position , cameraTarget , Time.deltaTime * smoth);
 
-            // At most one point per frame, and _p jumps to the current x, so distance beyond 0.5
+            // At most one point per frame, and lastScoredX jumps to the current x, so distance beyond 0.5
             // in a single frame is not counted. Small steady steps over 10 units give 20 points.
-            if (CharacterEndless._character._transform.position.x - _p > 0.5f)
+            if (CharacterEndless._character._transform.position.x - lastScoredX > 0.5f)
             {
-               _p = CharacterEndless._character._transform.position.x;
+               lastScoredX = CharacterEndless._character._transform.position.x;
                points ++;
                SetCanvansPoints();
             }
          }
          else
          {
-            t = false;
+            following = false;
          }
          yield return null;
       }
@@ -281,7 +281,7 @@ public class EndlessSceneManager: MonoBehaviour
 
             // The new block starts at the current block's x plus that block's size, so consecutive
             // blocks abut.
-            float gap = _currentBlockTransform.position.x;
+            float currentBlockX = _currentBlockTransform.position.x;
             currentLevelBlock ++;
             if (currentLevelBlock >= _worldBlocks[currentWorldTiles-1]._blocks.Length )
             {
@@ -307,7 +307,7 @@ public class EndlessSceneManager: MonoBehaviour
             // block being left, not the new one.
             blockSize = _currentBlockTransform.GetComponent<EndlessBlock>().blockSize;
             _currentBlockTransform = lastBlock.transform;
-            lastBlock.transform.position = new Vector3(gap + blockSize, 0, 0);
+            lastBlock.transform.position = new Vector3(currentBlockX + blockSize, 0, 0);
             lastBlock.SetActive(true);
             blocksInScene.Add(lastBlock);
 
@@ -466,7 +466,7 @@ private IEnumerator GetReward()
       }
       
       // Reset so the jump back to x = 0 is not counted as distance.
-      _p = CharacterEndless._character._transform.position.x;
+      lastScoredX = CharacterEndless._character._transform.position.x;
       blockSize = _worldBlocks[currentWorldTiles-1].restartBlockGroup[2].GetComponent<EndlessBlock>().blockSize;
       _currentBlockTransform = _worldBlocks[currentWorldTiles-1].restartBlockGroup[2].transform;
       StartCoroutine(SceneBuilder());

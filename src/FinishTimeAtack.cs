@@ -93,16 +93,16 @@ public class FinishTimeAtack : MonoBehaviour
     /// </summary>
     public void SetBoxButton()
     {
-        int a = 0;
+        int unlockedLlamas = 0;
         for(int i = 0; i < God._god._llamaCollorsData.Length;i++)
         {
             if(God._god._llamaCollorsData[i].unlocked)
             {
-                a ++;
+                unlockedLlamas ++;
             }
         }
         
-        if (a < God._god._llamaCollorsData.Length)
+        if (unlockedLlamas < God._god._llamaCollorsData.Length)
         {
             llamaBoxButton.SetActive(true);
             
@@ -174,7 +174,7 @@ public class FinishTimeAtack : MonoBehaviour
   {
      
     setScreen = false;
-    float l = InGameSceneManager._inGameSceneManager.finishTime;
+    float time = InGameSceneManager._inGameSceneManager.finishTime;
     int currentLevel = God._god.currentLevel;
     int currentWorld = God._god.currentWorld;
     // Read before the record is updated, so rewards compare the old trophy with the new one.
@@ -189,17 +189,17 @@ public class FinishTimeAtack : MonoBehaviour
     int place;
     // Strict comparisons mean a time equal to the gold limit ranks silver. Any finish gets at
     // least place 3.
-    if (l < God._god._wordsData[currentWorld].levelsData[currentLevel].gold)
+    if (time < God._god._wordsData[currentWorld].levelsData[currentLevel].gold)
     {
       _particles.SetActive(true);
       place = 1;
       // A bestTime of 0 means no record yet.
-      if (God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime > l || God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime == 0)
+      if (God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime > time || God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime == 0)
       {
         fogos.SetActive(true);
       }
     }
-    else if (l < God._god._wordsData[currentWorld].levelsData[currentLevel].silver)
+    else if (time < God._god._wordsData[currentWorld].levelsData[currentLevel].silver)
     {
       place = 2;
     }
@@ -211,26 +211,26 @@ public class FinishTimeAtack : MonoBehaviour
     // Indexed by place 1 to 3, so _materials needs at least 4 entries.
     trofeu.GetComponent<MeshRenderer>().material = _materials[place];
 
-    float _c = l;
-    int _int = (int)l;
-    int minutes = (_int) / 60;
-    int seconds = _int % 60;
+    float shownTime = time;
+    int wholeSeconds = (int)time;
+    int minutes = wholeSeconds / 60;
+    int seconds = wholeSeconds % 60;
     // The third field is hundredths: 75.456 s gives 45.6, shown as 01:15:46.
-    float mileseconds = (_c - _int) * 100;
+    float hundredths = (shownTime - wholeSeconds) * 100;
 
     // The 00 format rounds, so anything above 99 would print as 100.
-    if (mileseconds > 99)
+    if (hundredths > 99)
     {
-      mileseconds = 99;
+      hundredths = 99;
     }
 
-    currentTime.text = System.String.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, mileseconds);
+    currentTime.text = System.String.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
 
     // Only a faster or first time replaces the record, and the trophy is updated only together
     // with it.
-    if (God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime > l || God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime == 0)
+    if (God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime > time || God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime == 0)
     {
-        God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime = l;
+        God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime = time;
         God._god._wordsData[currentWorld].levelsData[currentLevel].currentTrofy = place;
       
       newBest.SetActive(true);
@@ -241,18 +241,18 @@ public class FinishTimeAtack : MonoBehaviour
         
         // Otherwise the fields are recomputed from the stored best, so bestTime shows the record
         // rather than this run.
-        _c = God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime;
-        _int = (int)God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime;
-        minutes = (_int) / 60;
-        seconds = _int % 60;
-        mileseconds = (_c - _int) * 100;
+        shownTime = God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime;
+        wholeSeconds = (int)God._god._wordsData[currentWorld].levelsData[currentLevel].bestTime;
+        minutes = wholeSeconds / 60;
+        seconds = wholeSeconds % 60;
+        hundredths = (shownTime - wholeSeconds) * 100;
 
-        if (mileseconds > 99)
+        if (hundredths > 99)
         {
-            mileseconds = 99;
+            hundredths = 99;
         }
     }
-    bestTime.text = System.String.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, mileseconds);
+    bestTime.text = System.String.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
 
     // Colours trophies from the current one down: gold lights all three, bronze only the last.
     for (int i = 3; i > 0; i--)
@@ -314,17 +314,17 @@ public class FinishTimeAtack : MonoBehaviour
     else
     {
       // Tier not reached: shows the silver target time instead.
-      _c = God._god._wordsData[currentWorld].levelsData[currentLevel].silver;
-      _int = (int)God._god._wordsData[currentWorld].levelsData[currentLevel].silver;
-      minutes = (_int) / 60;
-      seconds = _int % 60;
-      mileseconds = (_c - _int) * 100;
+      shownTime = God._god._wordsData[currentWorld].levelsData[currentLevel].silver;
+      wholeSeconds = (int)God._god._wordsData[currentWorld].levelsData[currentLevel].silver;
+      minutes = wholeSeconds / 60;
+      seconds = wholeSeconds % 60;
+      hundredths = (shownTime - wholeSeconds) * 100;
 
-      if (mileseconds > 99)
+      if (hundredths > 99)
       {
-          mileseconds = 99;
+          hundredths = 99;
       }
-      trofyTimes[1].text = System.String.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, mileseconds);
+      trofyTimes[1].text = System.String.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
       yield return new WaitForSeconds(0.1f);
     }
 
@@ -350,17 +350,17 @@ public class FinishTimeAtack : MonoBehaviour
     else
     {
       // Tier not reached: shows the gold target time instead.
-      _c = God._god._wordsData[currentWorld].levelsData[currentLevel].gold;
-      _int = (int)God._god._wordsData[currentWorld].levelsData[currentLevel].gold;
-      minutes = (_int) / 60;
-      seconds = _int % 60;
-      mileseconds = (_c - _int) * 100;
+      shownTime = God._god._wordsData[currentWorld].levelsData[currentLevel].gold;
+      wholeSeconds = (int)God._god._wordsData[currentWorld].levelsData[currentLevel].gold;
+      minutes = wholeSeconds / 60;
+      seconds = wholeSeconds % 60;
+      hundredths = (shownTime - wholeSeconds) * 100;
 
-      if (mileseconds > 99)
+      if (hundredths > 99)
       {
-          mileseconds = 99;
+          hundredths = 99;
       }
-      trofyTimes[2].text = System.String.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, mileseconds);
+      trofyTimes[2].text = System.String.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
       yield return new WaitForSeconds(0.1f);
     }
     

@@ -119,25 +119,25 @@ public class LevelComplete : MonoBehaviour
     {
         // Counter starts from the total at enable time and counts up only when the total later
         // increases.
-        int _c = God._god.totalCoins;
+        int shownCoins = God._god.totalCoins;
         yield return new WaitForSeconds(0.5f);
         while (true)
         {
-            while (_c >= God._god.totalCoins)
+            while (shownCoins >= God._god.totalCoins)
             {
                 yield return new WaitForSeconds(0.1f);
             }
 
-            while (_c < God._god.totalCoins)
+            while (shownCoins < God._god.totalCoins)
             {
                 // Steps by 2, so it may overshoot an odd gain; the snap to the real total below
                 // corrects it.
-                _c += 2;
-                coins.text = _c.ToString();
+                shownCoins += 2;
+                coins.text = shownCoins.ToString();
                 yield return new WaitForSeconds(0.03f);
             }
-            _c = God._god.totalCoins;
-            coins.text = _c.ToString();
+            shownCoins = God._god.totalCoins;
+            coins.text = shownCoins.ToString();
         }
     }
 }

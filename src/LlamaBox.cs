@@ -43,17 +43,17 @@ public class LlamaBox : MonoBehaviour
     {
         
         // Index 0 is skipped, so the first skin is never offered.
-        bool check = false;
+        bool hasLockedLlama = false;
         List<int> llamasToUnlock = new List<int>();
         for (int i = 1; i < God._god._llamaCollorsData.Length; i++)
         {
             if (!God._god._llamaCollorsData[i].unlocked)
             {
-                check = true;
+                hasLockedLlama = true;
                 llamasToUnlock.Add(i);
             }
         }
-        if (check)
+        if (hasLockedLlama)
         {
             totalCoinsText.text = God._god.totalCoins.ToString();
             // Price grows 50 per box opened: the 1st costs 500, the 3rd 600.

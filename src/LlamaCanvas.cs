@@ -10,7 +10,7 @@ public class LlamaCanvas : MonoBehaviour
     /// <summary>
     /// Empty means no idle animation has been picked yet.
     /// </summary>
-    private string s = string.Empty;
+    private string idleAnimation = string.Empty;
 
     // Use this for initialization
     void Start()
@@ -48,11 +48,11 @@ public class LlamaCanvas : MonoBehaviour
         }
         // Random.Range(1, 3) yields 1 or 2; the choice is made once and reused on later skin
         // changes.
-        if (s == string.Empty)
+        if (idleAnimation == string.Empty)
         {
-            s = "LlamaCanvas_" + Random.Range(1, 3);
+            idleAnimation = "LlamaCanvas_" + Random.Range(1, 3);
         }
-        _anim.Play(s, 0, 0);
+        _anim.Play(idleAnimation, 0, 0);
     }
 
 }

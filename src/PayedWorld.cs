@@ -8,7 +8,7 @@ public class PayedWorld : WorldCanvas
 	public int payedWorldId;
 	public GameObject buyBlock;
 	// Use this for initialization
-	new void Start () 
+	void Start () 
 	{
 		SetWorld();
 	}
@@ -25,7 +25,7 @@ public class PayedWorld : WorldCanvas
 			back.color = Color.white;
 			frame.sprite = frameSprites[1];
 			float totalTime = 0f;
-			float percent = 0f;
+			float currentTrofys = 0f;
 			int completed = 0;
 			int llamas = 0;
 			for(int i = 0; i < God._god._wordsData[worldId].levelsData.Length; i++)
@@ -38,20 +38,20 @@ public class PayedWorld : WorldCanvas
 				{
 					completed++;
 					totalTime += God._god._wordsData[worldId].levelsData[i].bestTime;
-					percent += 4 - God._god._wordsData[worldId].levelsData[i].currentTrofy;
+					currentTrofys += 4 - God._god._wordsData[worldId].levelsData[i].currentTrofy;
 				}
 			}
-				float total = God._god._wordsData[worldId].levelsData.Length * 3;
-				int p = (int)((percent/total) * 100);
-				if(p >= 99)
+				float totalTrofys = God._god._wordsData[worldId].levelsData.Length * 3;
+				int percentToCompleted = (int)((currentTrofys/totalTrofys) * 100);
+				if(percentToCompleted >= 99)
 				{
-					p = 100;
+					percentToCompleted = 100;
 					percentCompleted.color = trofyColors[1];
 				}else{
 					percentCompleted.color = Color.white;
 				}
 				
-				percentCompleted.text = p + "%";
+				percentCompleted.text = percentToCompleted + "%";
 			llamasTxt.text = llamas.ToString();
 			
 		}
@@ -97,7 +97,7 @@ public class PayedWorld : WorldCanvas
 		buyBlock.SetActive(true);
 		Purchaser._purchaser.BuyNonConsumable(Purchaser._purchaser.productIDs.Length - payedWorldId);
 	}
-	public void PurchaseSuccessful(int p)
+	public void PurchaseSuccessful(int productIndex)
 	{	
 		God._god.removeAds = 1;
 		

@@ -10,7 +10,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
     private static IStoreController m_StoreController;        
     private static IExtensionProvider m_StoreExtensionProvider; 
 
-     public delegate void InAppDelegate(int num);
+     public delegate void InAppDelegate(int productIndex);
     public InAppDelegate inAppDelegate;
 
     public delegate void FailInApp();

@@ -261,18 +261,18 @@ public class SelectLlamaScreen : MonoBehaviour, IPointerDownHandler, IPointerUpH
     }
 
     public void BuyChar () {
-        int i = 0;
+        int productIndex = 0;
         // The block stays up until PurchaseSuccessful or PurchaseFailed hides it.
         buyBlock.SetActive (true);
         if (!balloonScreen) {
             // Product index mapping: llama n is product n-1, and balloon n is product llamaCount +
             // n - 2. With 10 llamas, products 0 to 8 are llamas 1 to 9 and balloon 1 is product 9.
             // PurchaseSuccessful decodes with the inverse, so both must change together.
-            i = targetLlama - 1;
+            productIndex = targetLlama - 1;
         } else {
-            i = God._god._llamaCollorsData.Length + targetBalloon - 2;
+            productIndex = God._god._llamaCollorsData.Length + targetBalloon - 2;
         }
-        Purchaser._purchaser.BuyNonConsumable (i);
+        Purchaser._purchaser.BuyNonConsumable (productIndex);
     }
 
     void BuyCharFx () {
@@ -427,13 +427,13 @@ public class SelectLlamaScreen : MonoBehaviour, IPointerDownHandler, IPointerUpH
     }
 
     public void CalaculateUnlockedBalloons () {
-        int amountOfLLamas = 0;
+        int amountOfBalloons = 0;
         for (int i = 0; i < God._god._balloons.Length; i++) {
             if (God._god._balloons[i].unlocked) {
-                amountOfLLamas++;
+                amountOfBalloons++;
             }
         }
-        unlockedLLamas.text = amountOfLLamas + "/" + God._god._balloons.Length + "\n" + LocalizationManager.Localize ("[BALLOON]");
+        unlockedLLamas.text = amountOfBalloons + "/" + God._god._balloons.Length + "\n" + LocalizationManager.Localize ("[BALLOON]");
     }
 
     public void OnPointerDown (PointerEventData eventData) {
@@ -450,14 +450,14 @@ public class SelectLlamaScreen : MonoBehaviour, IPointerDownHandler, IPointerUpH
     }
 
     /// <summary>
-    /// p is the product index from Purchaser, decoded with the inverse of BuyChar's mapping. Any
+    /// productIndex comes from Purchaser, decoded with the inverse of BuyChar's mapping. Any
     /// successful purchase also sets removeAds to 1, and the result is saved at the end.
     /// </summary>
-    public void PurchaseSuccessful (int p) {
+    public void PurchaseSuccessful (int productIndex) {
         God._god.removeAds = 1;
         buyBlock.SetActive (false);
-        if (p < God._god._llamaCollorsData.Length - 1) {
-            God._god._llamaCollorsData[p + 1].unlocked = true;
+        if (productIndex < God._god._llamaCollorsData.Length - 1) {
+            God._god._llamaCollorsData[productIndex + 1].unlocked = true;
             // The skin is applied to targetLlama, so this relies on the shown item still being the
             // one bought.
             llamas[targetLlama].GetComponent<LlamaSkin> ().SetLlamaSkin ();
@@ -467,8 +467,8 @@ public class SelectLlamaScreen : MonoBehaviour, IPointerDownHandler, IPointerUpH
             ChangeSelectedLlama ();
 
         } else {
-            God._god._balloons[p - God._god._llamaCollorsData.Length + 2].unlocked = true;
-            Debug.Log (God._god._balloons[p - God._god._llamaCollorsData.Length + 2].name);
+            God._god._balloons[productIndex - God._god._llamaCollorsData.Length + 2].unlocked = true;
+            Debug.Log (God._god._balloons[productIndex - God._god._llamaCollorsData.Length + 2].name);
             God._god.equipedBalloon = targetBalloon;
             BuyCharFx ();
             CalaculateUnlockedBalloons ();

@@ -105,51 +105,51 @@ public class SelectWorldScreen : MonoBehaviour {
     void OnEnable () {
         particlesUnlock.SetActive (false);
     }
-    public void ChangeSelected (int l, int c) {
+    public void ChangeSelected (int last, int current) {
 
-        God._god.currentWorld = c;
-        _worlds[l].transform.localScale = new Vector3 (0.7f, 0.7f, 0.7f);
-        if (_worlds[c].GetComponent<WorldCanvas> () != null) {
-            _worlds[c].GetComponent<WorldCanvas> ().SelectWorld ();
+        God._god.currentWorld = current;
+        _worlds[last].transform.localScale = new Vector3 (0.7f, 0.7f, 0.7f);
+        if (_worlds[current].GetComponent<WorldCanvas> () != null) {
+            _worlds[current].GetComponent<WorldCanvas> ().SelectWorld ();
         }
-        if (_worlds[l].GetComponent<WorldCanvas> () != null) {
-            _worlds[l].GetComponent<WorldCanvas> ().DeselectWorld ();
+        if (_worlds[last].GetComponent<WorldCanvas> () != null) {
+            _worlds[last].GetComponent<WorldCanvas> ().DeselectWorld ();
         }
-        squares[l].transform.localScale = new Vector3 (1, 1, 1);
-        squares[c].transform.localScale = new Vector3 (3, 3, 3);
+        squares[last].transform.localScale = new Vector3 (1, 1, 1);
+        squares[current].transform.localScale = new Vector3 (3, 3, 3);
         ribbonAnimator.Play ("Ribbon", 0, 0f);
 
-        string n;
+        string subtitleKey;
         // World 0 uses the endless subtitle key; others use a key built from their number.
         if (God._god.currentWorld > 0) {
-            n = "[WORLD_" + God._god.currentWorld + "_SUB]";
+            subtitleKey = "[WORLD_" + God._god.currentWorld + "_SUB]";
         } else {
-            n = "[WORLD_ENDLESS_SUB]";
+            subtitleKey = "[WORLD_ENDLESS_SUB]";
         }
-        woldName.text = LocalizationManager.Localize (n);
+        woldName.text = LocalizationManager.Localize (subtitleKey);
         SoundManager._soundManager.PlayDefaultButton ();
 
     // The remove-ads prompt appears only on world index 7, and only while ads are still on.
-    if (c == 7 && God._god.removeAds == 0) {
+    if (current == 7 && God._god.removeAds == 0) {
         removeAds.SetActive (true);
     } else {
         removeAds.SetActive (false);
     }
     }
 
-    public void SetSideSelection (int l, int c) {
-        // Unlike ChangeSelected, this stores c - 1 as the current world.
-        God._god.currentWorld = c - 1;
-        _worlds[l].transform.localScale = new Vector3 (0.7f, 0.7f, 0.7f);
-        if (_worlds[c].GetComponent<WorldCanvas> () != null) {
-            _worlds[c].GetComponent<WorldCanvas> ().SelectWorld ();
+    public void SetSideSelection (int last, int current) {
+        // Unlike ChangeSelected, this stores current - 1 as the current world.
+        God._god.currentWorld = current - 1;
+        _worlds[last].transform.localScale = new Vector3 (0.7f, 0.7f, 0.7f);
+        if (_worlds[current].GetComponent<WorldCanvas> () != null) {
+            _worlds[current].GetComponent<WorldCanvas> ().SelectWorld ();
         }
-        if (_worlds[l].GetComponent<WorldCanvas> () != null) {
-            _worlds[l].GetComponent<WorldCanvas> ().DeselectWorld ();
+        if (_worlds[last].GetComponent<WorldCanvas> () != null) {
+            _worlds[last].GetComponent<WorldCanvas> ().DeselectWorld ();
         }
-        squares[l].transform.localScale = new Vector3 (1, 1, 1);
-        squares[c].transform.localScale = new Vector3 (3, 3, 3);
-        selectedWorld = c;
+        squares[last].transform.localScale = new Vector3 (1, 1, 1);
+        squares[current].transform.localScale = new Vector3 (3, 3, 3);
+        selectedWorld = current;
     }
 
     public void SnapDirectToPosition () {

@@ -64,11 +64,11 @@ public class Settings : MonoBehaviour {
         Purchaser._purchaser.failInApp -= PurchaseFailed;
     }
 
-    public void PurchaseSuccessful (int p) {
+    public void PurchaseSuccessful (int productIndex) {
         buyBlock.SetActive (false);
         // Product index to diamonds is 0 for 5, 1 for 12 and 2 for 35. Other indexes add none, yet
         // still remove ads and save.
-        switch (p) {
+        switch (productIndex) {
             case 0:
                 God._god.totalDiamonds += 5;
                 break;

@@ -348,14 +348,14 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Must be run with StartCoroutine. It plays clip a on the next controlled source and stops
+	/// Must be run with StartCoroutine. It plays clip on the next controlled source and stops
 	/// that source after time seconds. originalValue is kept because the shared index moves on
 	/// before the wait ends.
 	/// </summary>
-	public IEnumerator PlayControlledAudio(float time, AudioClip a)
+	public IEnumerator PlayControlledAudio(float time, AudioClip clip)
 	{
 		int originalValue = currentAudioControlled;
-        _audioControlled[currentAudioControlled].clip = a;
+        _audioControlled[currentAudioControlled].clip = clip;
 		_audioControlled[currentAudioControlled].Play ();
 		AddCurrentControlled ();
 		yield return new WaitForSeconds (time);

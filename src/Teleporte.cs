@@ -16,15 +16,15 @@ public class Teleporte : MonoBehaviour {
     {
         if (other.GetComponent<Character>() != null || other.GetComponent<Teleportable>() != null)
         {
-            bool currentTeleContain = false;
             bool nextTeleContain = false;
+            bool currentTeleContain = false;
 
             //Verifica si no esta en el teletrasnportador siguiente
             for(int i = 0; i < otherTele.GetComponent<Teleporte>().teleportedObjects.Count; i++)
             {
                 if(otherTele.GetComponent<Teleporte>().teleportedObjects[i] == other.gameObject)
                 {
-                    currentTeleContain = true;
+                    nextTeleContain = true;
                 }
             }
             //Verifica si no esta en el teletransportador actual
@@ -32,20 +32,20 @@ public class Teleporte : MonoBehaviour {
             {
                 if (teleportedObjects[i] == other.gameObject)
                 {
-                    nextTeleContain = true;
+                    currentTeleContain = true;
                 }
             }
 			// The bell plays on every character entry, including arrivals that are not moved.
 			if (other.GetComponent<Character>() != null || other.GetComponent<CharacterEndless>() != null) {
                 SoundManager._soundManager.PlayBell();
             }
-            if (nextTeleContain)
+            if (currentTeleContain)
             {
                 return;
             }
             // The object is registered in the destination's list before it moves, so that trigger
             // ignores the arrival. The entry is cleared in that teleporter's OnTriggerExit2D.
-            if (!currentTeleContain)
+            if (!nextTeleContain)
             {
                 otherTele.GetComponent<Teleporte>().teleportedObjects.Add(other.gameObject);
                 other.gameObject.transform.position = otherTele.transform.position;
