@@ -91,20 +91,20 @@ public class Character : MonoBehaviour {
 	}
 
     void SetLlamaSkin() {
-        int l = God._god.currentLlama;
+        int llamaId = God._god.currentLlama;
         for (int i = 0; i < llamaParts.Length; i++) {
-            llamaParts[i].material = God._god._llamaCollorsData[l].materialLlama;
+            llamaParts[i].material = God._god._llamaCollorsData[llamaId].materialLlama;
         }
 
         // Skin 0 has no hat or collar, so those renderers are hidden rather than given materials.
-        if(l == 0) {
+        if(llamaId == 0) {
             hat.gameObject.SetActive(false);
             colar.gameObject.SetActive(false);
         } else {
-            hat.material = God._god._llamaCollorsData[l].hat;
-            colar.material = God._god._llamaCollorsData[l].colar;
-            hat.sharedMesh = God._god._llamaCollorsData[l].hatMesh;
-            colar.sharedMesh = God._god._llamaCollorsData[l].colarMesh;
+            hat.material = God._god._llamaCollorsData[llamaId].hat;
+            colar.material = God._god._llamaCollorsData[llamaId].colar;
+            hat.sharedMesh = God._god._llamaCollorsData[llamaId].hatMesh;
+            colar.sharedMesh = God._god._llamaCollorsData[llamaId].colarMesh;
         }      
     }
 
@@ -224,7 +224,7 @@ public class Character : MonoBehaviour {
                 if (Physics2D.Raycast(wallChecker.position, _direction * Vector2.right, 0.05f, LayerMask.GetMask("Objects"))) {
                     ChangeDirection();
                 } else {
-                    _transform.position = ( _transform.position + new Vector3( 0, 0.2f, 0));
+                    _transform.position += new Vector3(0, 0.2f, 0);
                 }
             }
         }

@@ -34,7 +34,7 @@ public class InitialSceneManager : MonoBehaviour
         SoundManager._soundManager.PlayMainMenuMusic();
         SetCoins();
 
-        string r = PlayerPrefs.GetString("RateUs");
+        string rateUs = PlayerPrefs.GetString("RateUs");
 
         // The daily reward comes first; the rate prompt is tried only when that screen is not
         // shown.
@@ -42,7 +42,7 @@ public class InitialSceneManager : MonoBehaviour
         {
             dailyRewardScreen.SetActive(true);
         }
-        else if (Time.time > God._god.rateUsTimer && r != "RateUs")
+        else if (Time.time > God._god.rateUsTimer && rateUs != "RateUs")
         {
             LlamaWarning._llamaWarning.RateUs();
             // Pushes the next prompt 180 seconds further on.
@@ -56,7 +56,7 @@ public class InitialSceneManager : MonoBehaviour
 
     public void CalculateTrofys()
     {
-        int x = 0;
+        totalTrofys = 0;
 
         for (int i = 0; i < God._god._wordsData.Length; i++)
         {
@@ -64,12 +64,10 @@ public class InitialSceneManager : MonoBehaviour
             {
                 if (God._god._wordsData[i].levelsData[j].currentTrofy != 4)
                 {
-                    x++;
+                    totalTrofys++;
                 }
             }
         }
-
-        totalTrofys = x;
     }
 
     public IEnumerator PlayInitialVoice()

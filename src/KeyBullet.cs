@@ -9,7 +9,7 @@ public class KeyBullet : MonoBehaviour
 
     float ArchHeigth;
 
-    float bezierTravelSpeed;
+    float bezierProgress;
 
     public Transform target;
     float minDistanceToUnit = 0.3f;
@@ -29,16 +29,16 @@ public class KeyBullet : MonoBehaviour
         // The arc may bend up or down, by at most maxArcHeght.
         ArchHeigth = Random.Range(-maxArcHeght, maxArcHeght);
         transform.position = launchStartLocation;
-        bezierTravelSpeed = 0f;
+        bezierProgress = 0f;
     }
 
     void Update()
     {
         // t grows by one per second, so the key reaches target after about one second.
-        bezierTravelSpeed += 1f * Time.deltaTime;
+        bezierProgress += Time.deltaTime;
 
         gameObject.transform.position = Bezier3(launchStartLocation, new Vector3((launchStartLocation.x + target.position.x) * 0.5f,
-                        (launchStartLocation.y + target.position.y) * 0.5f + ArchHeigth, (launchStartLocation.z + target.position.z) * 0.5f), target.position, bezierTravelSpeed);
+                        (launchStartLocation.y + target.position.y) * 0.5f + ArchHeigth, (launchStartLocation.z + target.position.z) * 0.5f), target.position, bezierProgress);
         if (Vector3.Distance(target.position, transform.position) < minDistanceToUnit)
         {
             gameObject.SetActive(false);

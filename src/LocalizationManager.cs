@@ -33,17 +33,15 @@ public class Language
 		if (StringFile == null || StringFile.text == string.Empty)
 			return;
         // One "tag=value" entry per line; a trailing carriage return is trimmed for CRLF files.
-        string[] _s = StringFile.text.Split ('\n');
-
-		foreach (string line in _s) {
-			string[] l = line.TrimEnd ('\r').Split ('=');
+		foreach (string line in StringFile.text.Split ('\n')) {
+			string[] pair = line.TrimEnd ('\r').Split ('=');
 			// Only the part after the first '=' is kept, so values cannot contain '='. A repeated
 			// tag makes Add throw.
-			if (l.Length < 2 || l [0] == string.Empty) {
+			if (pair.Length < 2 || pair [0] == string.Empty) {
 				continue;
 			}
 			// Escapes such as \n in the file become real characters.
-			_strings.Add(l[0], Regex.Unescape(l[1]));
+			_strings.Add(pair[0], Regex.Unescape(pair[1]));
 		}
 	}
 		
@@ -109,15 +107,14 @@ public class LocalizationManager	 : Singleton<LocalizationManager>{
 	/// </summary>
 	public static string Localize(string text)
 	{
-		string s = text;
-		int i = s.Length;
+		int i = text.Length;
 		do {
-			int j = s.LastIndexOf ('[');
+			int j = text.LastIndexOf ('[');
 			if (j == -1) {
 				i = -1;
 				continue;
 			}
-			int k = s.IndexOf (']', j);
+			int k = text.IndexOf (']', j);
 			if (k == -1) {
 				i = -1;
 				continue;
@@ -133,7 +130,7 @@ public class LocalizationManager	 : Singleton<LocalizationManager>{
 			}
 			i = j;
 
-            string tag = s.Substring (j + 1, k - j - 1);
+            string tag = text.Substring (j + 1, k - j - 1);
             string localized = LocalizationManager.Instance.Current.GetString(tag);
 			// On an unknown tag the rest is left untranslated, including earlier markers.
 			if (localized == string.Empty) {
@@ -141,10 +138,10 @@ public class LocalizationManager	 : Singleton<LocalizationManager>{
 				break;
 			}
 			// Replaces every occurrence of this tag, not just the one found.
-			s = s.Replace("[" + tag + "]", localized);
+			text = text.Replace("[" + tag + "]", localized);
 
 		} while(i > 0);
-			return s;
+			return text;
 	}
 
 	public Language GetLanguage(string langCode)
@@ -183,9 +180,8 @@ public class LocalizationManager	 : Singleton<LocalizationManager>{
 	public void UpdateLabels()
 	{
 		// Also finds inactive objects, so hidden labels are translated too.
-		LabelLocalization[] l = Resources.FindObjectsOfTypeAll<LabelLocalization> ();
-		foreach (LabelLocalization w in l) {
-			w.Localize ();
+		foreach (LabelLocalization label in Resources.FindObjectsOfTypeAll<LabelLocalization> ()) {
+			label.Localize ();
 		}
 		OnLocalization ();
 	}

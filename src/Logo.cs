@@ -19,8 +19,6 @@ public class Logo : MonoBehaviour
         yield return new WaitForSeconds(5f);
         fade.SetActive(true);
         yield return new WaitForSeconds(1.2f);
-        AsyncOperation async = SceneManager.LoadSceneAsync("Loading");
-
-        yield return async;
+        yield return SceneManager.LoadSceneAsync("Loading");
     }
 }

@@ -80,8 +80,7 @@ public class PauseScreen : MonoBehaviour
 	}
 	IEnumerator GetReward()
 	{
-		string s = "Skip_Level";
-		AnaliticsManager._analiticsManager.VideoCount(s);
+		AnaliticsManager._analiticsManager.VideoCount("Skip_Level");
 		while(AdsManager._adsManager.rewardPlayer == false)
 		{
 			yield return null;

@@ -83,8 +83,7 @@ public class RewardChest : MonoBehaviour
 			lastBalloonCreated = Instantiate(God._god._balloons[amount].balloonPrefab, _balloon.transform);
 			God._god._balloons[amount].unlocked = true;
 			_balloon.SetActive(true);
-			string name = God._god._balloons[amount].name;
-			description = LocalizationManager.Localize(name);
+			description = LocalizationManager.Localize(God._god._balloons[amount].name);
 		}else if(r > 91)
 		{
 			bool hasLockedBalloon = false;			
@@ -108,8 +107,7 @@ public class RewardChest : MonoBehaviour
 				God._god._balloons[amount].unlocked = true;
 				God._god.equipedBalloon = amount;
 				_balloon.SetActive(true);
-				string name = God._god._balloons[amount].name;
-				description = LocalizationManager.Localize(name);
+				description = LocalizationManager.Localize(God._god._balloons[amount].name);
 			}
 		}else if(r > 81 && r <= 91)
 		{

@@ -36,7 +36,7 @@ public class SelectLevelScreen : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		float totalTime = 0f;
-		float percent = 0f;
+		float currentTrofys = 0f;
 		int completed = 0;
 		int llamas = 0;
 		for(int i = 0; i < God._god._wordsData[God._god.currentWorld].levelsData.Length; i++)
@@ -49,38 +49,36 @@ public class SelectLevelScreen : MonoBehaviour
 			{
 				completed++;
 				totalTime += God._god._wordsData[God._god.currentWorld].levelsData[i].bestTime;
-				percent += 4 - God._god._wordsData[God._god.currentWorld].levelsData[i].currentTrofy;
+				currentTrofys += 4 - God._god._wordsData[God._god.currentWorld].levelsData[i].currentTrofy;
 			}
 		}
 
 		if(completed == God._god._wordsData[God._god.currentWorld].levelsData.Length)
 		{
-			float t = totalTime;
-			int x = (int)(totalTime);
-		    int min = x / 60;
-		    int sec = x % 60;;
-		    float fracSec = (t-x) * 100;        
-		    if (fracSec > 99)
-		    	fracSec = 99;
+			int wholeSeconds = (int)totalTime;
+		    int min = wholeSeconds / 60;
+		    int sec = wholeSeconds % 60;
+		    float hundredths = (totalTime - wholeSeconds) * 100;        
+		    if (hundredths > 99)
+		    	hundredths = 99;
 		    
-			totalTimeTxt.text = string.Format ("{0:00}:{1:00}:{2:00}", min, sec, fracSec);
+			totalTimeTxt.text = string.Format ("{0:00}:{1:00}:{2:00}", min, sec, hundredths);
 		}else{
 			totalTimeTxt.text = "";
 		}
 		
-		float total = God._god._wordsData[God._god.currentWorld].levelsData.Length * 3;
-		int p = (int)((percent/total) * 100);
-		if(p >= 99)
+		float totalTrofys = God._god._wordsData[God._god.currentWorld].levelsData.Length * 3;
+		int percentToCompleted = (int)((currentTrofys/totalTrofys) * 100);
+		if(percentToCompleted >= 99)
 		{
-			p = 100;
+			percentToCompleted = 100;
 			percentCompleted.color = trofyColors[1];
 		}else{
 			percentCompleted.color = Color.white;
 		}
-		percentCompleted.text = p + "% " + LocalizationManager.Localize("[COMPLETED]");
+		percentCompleted.text = percentToCompleted + "% " + LocalizationManager.Localize("[COMPLETED]");
 
-		string s = "[WORLD_" + God._god.currentWorld + "_SUB]";
-		subtittle.text = LocalizationManager.Localize(s);	
+		subtittle.text = LocalizationManager.Localize("[WORLD_" + God._god.currentWorld + "_SUB]");	
 		
 
 		SoundManager._soundManager.ButtonOk();		

@@ -32,7 +32,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
                     if (_instance == null) {
                         var singleton = new GameObject ();
                         _instance = singleton.AddComponent<T> ();
-                        singleton.name = (typeof (T)).ToString ();
+                        singleton.name = typeof (T).ToString ();
                     }
                     DontDestroyOnLoad (_instance);
                 }

@@ -19,8 +19,7 @@ public class SkipLevelButton : MonoBehaviour {
     }
 
     IEnumerator GetReward () {
-        string skipID = "Skip_Level";
-        AnaliticsManager._analiticsManager.VideoCount (skipID);
+        AnaliticsManager._analiticsManager.VideoCount ("Skip_Level");
         // Waits each frame for the ads manager to grant the reward. The flag is then cleared so
         // the next reward isn't consumed early.
         while (AdsManager._adsManager.rewardPlayer == false) {

@@ -12,7 +12,7 @@ public class UniLocalNotification
     public static void Initialize()
     {
         // If RuntimePlatform is Android or ios then create local notification.
-#if UNITY_EDITOR || UNITY_EDITOR || UNITY_EDITOR_WIN || UNITY_EDITOR_OSX || UNITY_EDITOR_LINUX
+#if UNITY_EDITOR || UNITY_EDITOR_WIN || UNITY_EDITOR_OSX || UNITY_EDITOR_LINUX
         notification = new EditorLocalNotification();
 #elif UNITY_ANDROID
         notification = new AndroidLocalNotification();
