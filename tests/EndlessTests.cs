@@ -105,7 +105,7 @@ public class EndlessTests
     }
 
     [Fact]
-    public void Job14_KeyAndCoinsFlyToTheirCountersBackgroundScrollsSpiritRisesCameraShakes()
+    public void KeyAndCoinsFlyToTheirCountersBackgroundScrollsSpiritRisesCameraShakes()
     {
         Game.Boot("W1_L1");
         Game.Run("wait 1");

@@ -17,7 +17,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void Job12_EachHazardKillsAnUntouchedLlama()
+    public void EachHazardKillsAnUntouchedLlama()
     {
         foreach (string level in new[] { "W2_L1", "W2_L2", "W2_L3", "W2_L4", "W3_L1", "W3_L2", "W3_L3", "W3_L4" })
         {
@@ -68,7 +68,7 @@ public class HazardTests
     }
 
     [Fact]
-    public void Job13_WebHoldsUntilTappedJumperBouncesVentLiftsTeleporterMoves()
+    public void WebHoldsUntilTappedJumperBouncesVentLiftsTeleporterMoves()
     {
         Play("W4_L1", "wait 0.6");
         Assert.Equal(Character.State.Teia, Llama._state);

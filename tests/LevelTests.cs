@@ -16,7 +16,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job7_RunJumpsGlidesTurnsTakesThePartsAndEntersThePortal()
+    public void RunJumpsGlidesTurnsTakesThePartsAndEntersThePortal()
     {
         Start();
         Assert.False(Game.Active("TapToStart"));
@@ -54,7 +54,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job8_DeathRestartsThenPauseResumesRetriesAndGoesHome()
+    public void DeathRestartsThenPauseResumesRetriesAndGoesHome()
     {
         Start();
         Assert.Equal("Level 1-1", Game.Text("levelTxt"));
@@ -89,7 +89,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job9_LevelCompleteVideoPaysAndNextLevelLoads()
+    public void LevelCompleteVideoPaysAndNextLevelLoads()
     {
         Start();
         Game.Run("wait 7");
@@ -104,7 +104,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job10_TimeAttackRanksTimePaysEachTierOnceAndTheVideoAgain()
+    public void TimeAttackRanksTimePaysEachTierOnceAndTheVideoAgain()
     {
         Start();
         Game.Run("wait 7", "click LevelComplete TimeAtackMode", "wait 1.5", "tap ToucInput", "wait 10");
@@ -163,7 +163,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job11_SkipButtonAfterThreeDeathsUnlocksAndLoadsTheNextLevel()
+    public void SkipButtonAfterThreeDeathsUnlocksAndLoadsTheNextLevel()
     {
         Start();
         Game.Run("click ToucInput Restart", "wait 1.2", "tap ToucInput", "click ToucInput Restart", "wait 1.2");
@@ -195,7 +195,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job18_HuntRibbonDieScreenRetryCompleteNextAndNoKeyPopup()
+    public void HuntRibbonDieScreenRetryCompleteNextAndNoKeyPopup()
     {
         Game.Boot("Hunt_1");
         Game.Run("wait 1");
@@ -230,7 +230,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job21_PrizeChestGivesALockedLlamaElseThreeHundredCoins()
+    public void PrizeChestGivesALockedLlamaElseThreeHundredCoins()
     {
         Game.Boot("Hunt_1");
         Game.Run("wait 1", "tap ToucInput", "wait 6");

@@ -27,7 +27,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job1_BootShowsSplashThenLoadingThenMenu()
+    public void BootShowsSplashThenLoadingThenMenu()
     {
         Game.Boot();
         Assert.Equal("Logo", Game.Scene);
@@ -39,7 +39,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job3_MainMenuShowsCountersMusicVoiceAndLabels()
+    public void MainMenuShowsCountersMusicVoiceAndLabels()
     {
         ToMenu(g => { g.totalCoins = 250; g.totalMedals = 2; g.totalDiamonds = 7; });
         Assert.Equal("250", Game.Text("coins"));
@@ -55,7 +55,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job4_CarouselDragsBetweenWorlds()
+    public void CarouselDragsBetweenWorlds()
     {
         ToMenu();
         Assert.Equal("Jungle Temple", Game.Text("woldName"));
@@ -71,7 +71,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job5_PaidWorldStoreAnswersUnpaidAndBlockLifts()
+    public void PaidWorldStoreAnswersUnpaidAndBlockLifts()
     {
         ToMenu();
         Game.Run("drag -1200", "wait 1", "click PayedWorld SelectThisWorld");
@@ -86,7 +86,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job6_LevelSelectShowsLevelsGoesBackAndPlays()
+    public void LevelSelectShowsLevelsGoesBackAndPlays()
     {
         ToMenu();
         Game.Run("click World1 SelectThisWorld", "wait 1");
@@ -107,7 +107,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job19_ChestOpensWithVideoKey()
+    public void ChestOpensWithVideoKey()
     {
         ToMenu();
         Game.Run("click InitialSceneManager OpenChestScreen false", "click TreasureTimeScreen OpenScreen");
@@ -123,7 +123,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job20_LlamaBoxSellsALockedLlamaAtARisingPrice()
+    public void LlamaBoxSellsALockedLlamaAtARisingPrice()
     {
         ToMenu(g => g.totalCoins = 1200);
         Game.Find("LlamaBox").SetActive(true);
@@ -145,7 +145,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job22_DailyRewardClaimedOnReturn()
+    public void DailyRewardClaimedOnReturn()
     {
         ToMenu();
         Game.Run("load Loading", "wait 2");
@@ -161,7 +161,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job23_SkinsAndBalloonsBrowseSelectAndBuyUnpaid()
+    public void SkinsAndBalloonsBrowseSelectAndBuyUnpaid()
     {
         ToMenu(g => g._llamaCollorsData[2].unlocked = true);
         Game.Run("click SelectLlamaScreen OpenScreen", "wait 0.1");
@@ -183,7 +183,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job24_SettingsSoundLanguageRestoreProfileAndStoreFromWarning()
+    public void SettingsSoundLanguageRestoreProfileAndStoreFromWarning()
     {
         ToMenu();
         Game.Run("click Settings OpenScreen");
@@ -208,7 +208,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job25_LabelsFollowTheChosenLanguage()
+    public void LabelsFollowTheChosenLanguage()
     {
         ToMenu();
         Game.Run("click Settings OpenScreen", "click Settings SetLanguage 1");
@@ -240,7 +240,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job26_WarningsRateUsRemembersAndOthersCancel()
+    public void WarningsRateUsRemembersAndOthersCancel()
     {
         ToMenu();
         Assert.False(Game.Active("LlamaWarning"));

@@ -18,7 +18,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void Job2_LoadingWaitsSavesAndShowsAnInterstitialAtMostOncePerDelay()
+    public void LoadingWaitsSavesAndShowsAnInterstitialAtMostOncePerDelay()
     {
         Game.ToMenu();
         Assert.Equal(1, Count("Showing interstitial ad"));
@@ -39,7 +39,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void Job27_EachSceneHasItsMusicWithoutRestartsAndSoundsRotateThroughThePool()
+    public void EachSceneHasItsMusicWithoutRestartsAndSoundsRotateThroughThePool()
     {
         Game.ToMenu();
         SoundManager sound = SoundManager._soundManager;
@@ -70,7 +70,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void Job28_PurchasesAreUnpaidUnlessLetThroughThenUnlockRemoveAdsAndSave()
+    public void PurchasesAreUnpaidUnlessLetThroughThenUnlockRemoveAdsAndSave()
     {
         Game.ToMenu();
         Game.Run("click SelectLlamaScreen OpenScreen", "click SelectLlamaScreen AddButton", "click SelectLlamaScreen BuyChar");
@@ -122,7 +122,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void Job29_InterstitialsSkipPayingPlayersAndAShownVideoRewardsAndReloads()
+    public void InterstitialsSkipPayingPlayersAndAShownVideoRewardsAndReloads()
     {
         Game.ToMenu();
         AdsManager ads = AdsManager._adsManager;
@@ -139,7 +139,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void Job30_VideoPlacementsAndLevelStatsAreSent()
+    public void VideoPlacementsAndLevelStatsAreSent()
     {
         Game.ToMenu();
         Game.Run("click TreasureTimeScreen OpenScreen", "click TreasureTimeScreen ShowRewardedVideo", "wait 0.5");
@@ -153,7 +153,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void Job31_ProgressIsFoundAsLeftAfterARestart()
+    public void ProgressIsFoundAsLeftAfterARestart()
     {
         Game.ToMenu();
         Game.God.totalCoins = 321;
@@ -178,7 +178,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void Job32_TheEditorNotificationBackendIsPermittedAndRegistersNothing()
+    public void TheEditorNotificationBackendIsPermittedAndRegistersNothing()
     {
         UniLocalNotification.Initialize();
         Assert.True(UniLocalNotification.IsLocalNotificationPermitted());
