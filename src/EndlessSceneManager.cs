@@ -230,8 +230,9 @@ public class EndlessSceneManager: MonoBehaviour
             cameraTarget = new Vector3(CharacterEndless._character._transform.position.x + offsetX , offsetY , _camTransform.position.z);
             _camTransform.position = Vector3.Lerp(_camTransform.position , cameraTarget , Time.deltaTime * smoth);
 
-            // At most one point per frame, and lastScoredX jumps to the current x, so distance beyond 0.5
-            // in a single frame is not counted. Small steady steps over 10 units give 20 points.
+            // At most one point per frame, and lastScoredX jumps to the current x, so distance
+            // beyond 0.5 in a single frame is not counted. Small steady steps over 10 units give 20
+            // points.
             if (CharacterEndless._character._transform.position.x - lastScoredX > 0.5f)
             {
                lastScoredX = CharacterEndless._character._transform.position.x;
